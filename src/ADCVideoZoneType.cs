@@ -1,0 +1,7 @@
+public enum ADCVideoZoneType 
+{
+	/// <summary>
+	/// Values are implicit, so adding or reordering members changes their integer values.
+	/// </summary>
+	None,Interstitial,V4VC	
+}
