@@ -270,9 +270,9 @@ public class AdsManager : Singleton<AdsManager>
 		if (GameEngine.IsInternetConnection()) {
 			string url = string.Empty;
 			
-			// The URL is set only for the CFM service type. For any other ServiceReturn it stays
-			// empty.
-			if (ServiceReturn == AdServiceType.CFM) {
+			// The URL is set only for the JSonBasedXMLString service type. For any other
+			// ServiceReturn it stays empty.
+			if (ServiceReturn == AdServiceType.JSonBasedXMLString) {
 				MyDebug.LogWarning (LoadXML.AdsAppCode);
 
 				// Only Live status sends the real app code. Every other status asks for the test
@@ -770,7 +770,7 @@ public class AdsManager : Singleton<AdsManager>
 		}
 		
 		failAds = placement.AdFail;
-		isMoreGames = placement.SubType == SubAdType.MoreGames ? true : false;
+		isMoreGames = placement.SubType == AdsSubServices.MoreGame ? true : false;
 	}
 	
 	void ShowFullScreenAd(AdsPlaceArea gameScreen)

@@ -112,6 +112,7 @@ public class GS : Singleton<GS>
 		SingletonAuto<NotificationCentre>.Me.AddObserver( this, "UserPrefrenceLoaded" );
 		SingletonAuto<NotificationCentre>.Me.AddObserver( this, "ShowLeaderboard" );
 		SingletonAuto<NotificationCentre>.Me.AddObserver( this, "AskForSupport" );
+		SingletonAuto<NotificationCentre>.Me.AddObserver( this, "LoadDefaultData" );
 	}
 	
 	void OnEnable() {
@@ -122,6 +123,13 @@ public class GS : Singleton<GS>
 	
 	void OnDisable() {
 		AdsManager.AllAdsInitialized -= ShowDialyOneTimeAd;
+	}
+	
+	/// <summary>
+	/// Posted by PGS when no progress could be loaded for the profile: it starts from defaults.
+	/// </summary>
+	void LoadDefaultData() {
+		PGS.Me.PlayerProgress = new PlayerPreferance();
 	}
 	
 	void UserPrefrenceLoaded() {

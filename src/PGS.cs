@@ -148,6 +148,7 @@ public class PGS : Singleton<PGS>
         MyDebug.LogWarning("PGS::Awake => Called");
         // Me is set in Awake so other objects can reach this instance from their own Start.
         Singleton<PGS>.Me = this;
+        DontDestroyOnLoad(gameObject);
         SingletonAuto<NotificationCentre>.Me.AddObserver(this, "AskForSupport");
         
         // A portrait screen uses the portrait profile scene, and any other screen uses the

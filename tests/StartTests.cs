@@ -1,0 +1,87 @@
+using System.IO;
+using IxlaVel.Gaming.Engine;
+using UnityEngine;
+using Xunit;
+
+namespace GameTests
+{
+	public class StartTests : TestGame
+	{
+		[Fact]
+		public void OfflineStartPlaysAsGuestAndSavesProfileAndProgress()
+		{
+			Start();
+			RunTo("DummyScene");
+			Assert.Equal("Guest", PGS.Me.Profile.EMailID);
+			Assert.Equal("logout", PGS.Me.Profile.Status);
+			Assert.Equal(500f, PGS.Me.PlayerProgress.Coins);
+			Assert.Contains("cmt2highscores", File.ReadAllText(Path.Combine(Data, "Guest.dat")));
+			Assert.StartsWith("<?xml", File.ReadAllText(Path.Combine(Data, "GarviZoDetail.dat")));
+			Assert.Empty(Player.Errors);
+		}
+
+		[Fact]
+		public void SecondStartReadsTheSavedProgressBack()
+		{
+			Start();
+			RunTo("DummyScene");
+			PGS.Me.PlayerProgress.Coins = 1234;
+			PGS.Me.PlayerProgress.LocalLeaderboards.Report("cmt2highscores", "Guest", 42);
+			PGS.Me.SavePlayerPreferences();
+
+			Start();
+			RunTo("DummyScene");
+			Assert.Equal(1234f, PGS.Me.PlayerProgress.Coins);
+			Assert.Equal("42", GS.Me.GetHighScore("cmt2highscores"));
+			Assert.True(PGS.Me.Profile.IsDownloaded);
+		}
+
+		[Fact]
+		public void OlderSaveIsMigratedOnce()
+		{
+			Start();
+			RunTo("DummyScene");
+			PGS.Me.PlayerProgress.AppVersion = 2.0f;
+			PGS.Me.PlayerProgress.Controls = ControlStyle.Swipe;
+			PGS.Me.SavePlayerPreferences();
+
+			Start();
+			RunTo("DummyScene");
+			Assert.Equal(ControlStyle.Accelerometer, PGS.Me.PlayerProgress.Controls);
+			Assert.Equal(1000f, PGS.Me.PlayerProgress.Coins);
+			Assert.Equal(GS.APPLICATION_VERSION, PGS.Me.PlayerProgress.AppVersion);
+
+			Start();
+			RunTo("DummyScene");
+			Assert.Equal(1000f, PGS.Me.PlayerProgress.Coins);
+		}
+
+		[Fact]
+		public void EncryptedSaveLoadsBack()
+		{
+			Start();
+			RunTo("DummyScene");
+			PGS.Me.IsEncryptDataFile = true;
+			PGS.Me.PlayerProgress.Coins = 777;
+			PGS.Me.SavePlayerPreferences();
+			string saved = File.ReadAllText(Path.Combine(Data, "Guest.dat"));
+			Assert.DoesNotContain("Coins", saved);
+
+			Start();
+			RunTo("DummyScene");
+			Assert.Equal(777f, PGS.Me.PlayerProgress.Coins);
+		}
+
+		[Fact]
+		public void CorruptSaveFallsBackToDefaultProgress()
+		{
+			Start();
+			RunTo("DummyScene");
+			PGS.Me.PlayerProgress.Coins = 1234;
+			File.WriteAllText(Path.Combine(Data, "Guest.dat"), "<?xml version=\"1.0\"?><PlayerPreferance><Coins>not a number");
+
+			PGS.Me.LoadMainGame();
+			Assert.Equal(500f, PGS.Me.PlayerProgress.Coins);
+		}
+	}
+}

@@ -1,0 +1,38 @@
+using System;
+using System.IO;
+using Host;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace GameTests
+{
+	/// <summary>Each test starts the game through the host in its own data folder, on a reset engine.</summary>
+	public abstract class TestGame : IDisposable
+	{
+		protected readonly string Data = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+		protected readonly StringWriter Log = new StringWriter();
+
+		protected TestGame()
+		{
+			Player.Out = Log;
+		}
+
+		protected void Start(bool online = false)
+		{
+			Game.Start(new Settings { DataFolder = Data, Online = online });
+		}
+
+		/// <summary>Runs frames until the level is loaded; fails with the log when it never is.</summary>
+		protected void RunTo(string level, int maxFrames = 500)
+		{
+			Assert.True(Player.RunUntil(() => Application.loadedLevelName == level, maxFrames), "never reached " + level + "\n" + Log);
+		}
+
+		public void Dispose()
+		{
+			try { Directory.Delete(Data, true); } catch (IOException) { }
+		}
+	}
+}
