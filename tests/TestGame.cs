@@ -19,8 +19,10 @@ namespace GameTests
 			Player.Out = Log;
 		}
 
+		/// <summary>Starts the game; online, through the server stand-in that the process shares.</summary>
 		protected void Start(bool online = false)
 		{
+			if (online) Game.Server(Path.Combine(Path.GetTempPath(), "game-tests", "server"), 0);
 			Game.Start(new Settings { DataFolder = Data, Online = online });
 		}
 
