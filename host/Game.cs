@@ -1,6 +1,7 @@
 // The host's part: settings, the loopback server stand-in, the scene builders and the typed commands.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using IxlaVel.Gaming.Engine;
@@ -75,6 +76,9 @@ namespace Host
 			switch (words[0])
 			{
 				case "frames": Player.Frames(arg.Length == 0 ? 1 : int.Parse(arg)); break;
+				case "tap": Report(output, Tap(arg), "nothing active is named " + arg); break;
+				case "swipe": Swipe(arg); break;
+				case "tilt": Input.acceleration = new Vector3(float.Parse(arg, CultureInfo.InvariantCulture), Input.acceleration.y, Input.acceleration.z); Player.Frames(1); break;
 				case "alert": Report(output, EtceteraAndroid.Answer(arg), "no dialog offers " + arg); Player.Frames(1); break;
 				case "type": Report(output, TouchScreenKeyboard.Type(arg), "no keyboard is open"); Player.Frames(1); break;
 				case "pause": Player.SendToAll("OnApplicationPause", true); break;
@@ -84,6 +88,42 @@ namespace Host
 				default: output.WriteLine("unknown command: " + words[0]); break;
 			}
 			return !Application.isQuitRequested;
+		}
+
+		/// <summary>Presses and releases at the object's screen centre, through the camera that shows it on top.</summary>
+		public static bool Tap(string name)
+		{
+			GameObject go = GameObject.Find(name);
+			if (go == null) return false;
+			Vector3 centre = go.renderer != null ? go.renderer.bounds.center : go.transform.position;
+			Camera cam = Camera.allCameras.Where(c => Sees(c, centre)).OrderByDescending(c => c.depth).FirstOrDefault();
+			if (cam == null) return false;
+			Vector3 point = cam.WorldToScreenPoint(centre);
+			Input.Press(new Vector2(point.x, point.y));
+			Player.Frames(1);
+			Input.Release();
+			Player.Frames(1);
+			return true;
+		}
+
+		static bool Sees(Camera cam, Vector3 point)
+		{
+			Vector3 v = cam.WorldToViewportPoint(point);
+			return v.z > cam.nearClipPlane && v.x >= 0f && v.x <= 1f && v.y >= 0f && v.y <= 1f;
+		}
+
+		/// <summary>A finger drawn across a third of the screen from its centre: left, right or up.</summary>
+		public static void Swipe(string direction)
+		{
+			var from = new Vector2(Screen.width / 2f, Screen.height / 2f);
+			Vector2 by = direction == "left" ? new Vector2(-Screen.width / 3f, 0) : direction == "right" ? new Vector2(Screen.width / 3f, 0) : new Vector2(0, Screen.height / 3f);
+			for (int i = 0; i <= 2; i++)
+			{
+				Input.Press(from + by * (i / 2f));
+				Player.Frames(1);
+			}
+			Input.Release();
+			Player.Frames(1);
 		}
 
 		static void Report(TextWriter output, bool done, string failure)

@@ -39,11 +39,12 @@ namespace Host
 			return all;
 		}
 
-		/// <summary>The start scene: the persistent managers on one object, LoadXML first.</summary>
+		/// <summary>The start scene: the persistent managers on one object, the touch input first, then LoadXML.</summary>
 		static void BuildStart()
 		{
 			Camera cam = Cam("Main Camera", "MainCamera");
 			GameObject managers = Obj("GameManagers");
+			managers.AddComponent<_IxlaVelInput>();
 			managers.AddComponent<LoadXML>();
 			managers.AddComponent<GS>();
 			PGS pgs = managers.AddComponent<PGS>();

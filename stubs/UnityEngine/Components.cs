@@ -181,6 +181,7 @@ namespace UnityEngine
 			shared = shared.Select(m => m == null ? new Material((Shader)null) : new Material(m) { name = m.name + " (Instance)" }).ToArray();
 		}
 		public Bounds bounds { get { return Physics.WorldBox(transform, localBounds); } }
+		/// <summary>Seen by an enabled camera: its box lies at least partly in front of the camera and inside its view.</summary>
 		public bool isVisible
 		{
 			get
@@ -189,14 +190,35 @@ namespace UnityEngine
 				Bounds b = bounds;
 				foreach (Camera c in Camera.allCameras)
 				{
-					Vector3 v = c.WorldToViewportPoint(b.center);
-					float margin = 0.5f;
-					if (v.z > 0 && v.x > -margin && v.x < 1 + margin && v.y > -margin && v.y < 1 + margin) return true;
+					float xMin = float.MaxValue, yMin = float.MaxValue, xMax = float.MinValue, yMax = float.MinValue, zMax = float.MinValue;
+					for (int i = 0; i < 8; i++)
+					{
+						Vector3 v = c.WorldToViewportPoint(new Vector3((i & 1) == 0 ? b.min.x : b.max.x, (i & 2) == 0 ? b.min.y : b.max.y, (i & 4) == 0 ? b.min.z : b.max.z));
+						xMin = Math.Min(xMin, v.x); xMax = Math.Max(xMax, v.x); yMin = Math.Min(yMin, v.y); yMax = Math.Max(yMax, v.y); zMax = Math.Max(zMax, v.z);
+					}
+					if (zMax > c.nearClipPlane && xMax >= 0f && xMin <= 1f && yMax >= 0f && yMin <= 1f) return true;
 				}
 				return false;
 			}
 		}
-		internal override void OnCloned() { instanced = false; }
+		internal bool wasVisible;
+
+		/// <summary>OnBecameVisible and OnBecameInvisible, once a frame, to the scripts beside a renderer whose visibility changed.</summary>
+		internal static void UpdateVisibility()
+		{
+			foreach (GameObject go in Player.objects.ToArray())
+			{
+				Renderer r = go.destroyed ? null : go.GetComponent<Renderer>();
+				if (r == null) continue;
+				bool visible = r.isVisible;
+				if (visible == r.wasVisible) continue;
+				r.wasVisible = visible;
+				if (!go.activeInHierarchy) continue;
+				foreach (MonoBehaviour mb in go.components.OfType<MonoBehaviour>().ToArray())
+					Player.Message(mb, visible ? "OnBecameVisible" : "OnBecameInvisible", null, false);
+			}
+		}
+		internal override void OnCloned() { instanced = false; wasVisible = false; }
 	}
 
 	public class MeshRenderer : Renderer { }

@@ -139,6 +139,7 @@ namespace UnityEngine
 			RunCoroutines();
 			Animation.StepAll(Time.deltaTime);
 			Broadcast("LateUpdate");
+			Renderer.UpdateVisibility();
 			Broadcast("OnGUI");
 			RunDestroys();
 			if (pendingScene != null) LoadScene(pendingScene);

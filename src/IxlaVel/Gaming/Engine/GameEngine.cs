@@ -135,6 +135,14 @@ namespace IxlaVel.Gaming.Engine
 		#region Pause
 
 		/// <summary>
+		/// Stops game time; the sounds go on.
+		/// </summary>
+		public static void PauseGame()
+		{
+			PauseGame(false);
+		}
+
+		/// <summary>
 		/// Stops game time (timeScale 0) and sets IsPaused. With isPauseAudio the sounds that are
 		/// playing are paused too, until UnPauseGame.
 		/// </summary>
@@ -182,6 +190,14 @@ namespace IxlaVel.Gaming.Engine
 		}
 
 		/// <summary>
+		/// Slows game time to a fifth, for the tutorials and the crash; UnPauseGame restores it.
+		/// </summary>
+		public static void SlowMo()
+		{
+			Time.timeScale = 0.2f;
+		}
+
+		/// <summary>
 		/// Waits the given seconds of real time, so it also ends while the game is paused. Run it
 		/// with StartCoroutine.
 		/// </summary>
@@ -195,5 +211,88 @@ namespace IxlaVel.Gaming.Engine
 		}
 
 		#endregion
+
+		#region Touch rects
+
+		/// <summary>
+		/// What the touchable items do to measure their screen rects again (DrawRect) or to drop
+		/// them (ResetRect); items whose object is gone or inactive are skipped.
+		/// </summary>
+		public static List<Action> DrawRects = new List<Action>();
+		public static List<Action> ResetRects = new List<Action>();
+
+		public static void DrawRect()
+		{
+			Run(DrawRects);
+		}
+
+		public static void ResetRect()
+		{
+			Run(ResetRects);
+		}
+
+		static void Run(List<Action> actions)
+		{
+			actions.RemoveAll(a => (a.Target as MonoBehaviour) == null);
+			foreach (Action action in actions.ToArray())
+			{
+				if (((MonoBehaviour)action.Target).gameObject.activeInHierarchy)
+				{
+					action();
+				}
+			}
+		}
+
+		/// <summary>
+		/// The object's screen rect as seen through cam, in GUI coordinates (y from the top), as
+		/// _IxlaVelInput gives touches.
+		/// </summary>
+		public static Rect GetBoundingRect(this Transform t, Camera cam)
+		{
+			return GetBoundingRect(t, cam, new Rect(0, 0, 0, 0));
+		}
+
+		/// <summary>
+		/// As GetBoundingRect(t, cam), widened by buffer: x and y move the left and top edges out,
+		/// width and height the right and bottom edges; negative values pull them in.
+		/// </summary>
+		public static Rect GetBoundingRect(this Transform t, Camera cam, Rect buffer)
+		{
+			Bounds bounds = t.renderer != null ? t.renderer.bounds : t.collider != null ? t.collider.bounds : new Bounds(t.position, Vector3.zero);
+			Vector3 min = bounds.min, max = bounds.max;
+			float xMin = float.MaxValue, yMin = float.MaxValue, xMax = float.MinValue, yMax = float.MinValue;
+			for (int i = 0; i < 8; i++)
+			{
+				Vector3 p = cam.WorldToScreenPoint(new Vector3((i & 1) == 0 ? min.x : max.x, (i & 2) == 0 ? min.y : max.y, (i & 4) == 0 ? min.z : max.z));
+				xMin = Mathf.Min(xMin, p.x);
+				xMax = Mathf.Max(xMax, p.x);
+				yMin = Mathf.Min(yMin, p.y);
+				yMax = Mathf.Max(yMax, p.y);
+			}
+			return Rect.MinMaxRect(xMin - buffer.x, Screen.height - yMax - buffer.y, xMax + buffer.width, Screen.height - yMin + buffer.height);
+		}
+
+		#endregion
+
+		/// <summary>
+		/// True when value lies within min and max, both included.
+		/// </summary>
+		public static bool Between(this float value, float min, float max)
+		{
+			return value >= min && value <= max;
+		}
+
+		public static bool Between(this double value, double min, double max)
+		{
+			return value >= min && value <= max;
+		}
+
+		/// <summary>
+		/// The first length characters of text, or all of it when it is shorter.
+		/// </summary>
+		public static string Left(string text, int length)
+		{
+			return text.Length <= length ? text : text.Substring(0, length);
+		}
 	}
 }

@@ -130,12 +130,12 @@ namespace IxlaVel.Gaming.Engine
                 touchReleseSpeed = Time.time - touchDeltaTime;
 
                 // Flick test in degrees per second; with an offset of -15 the limits are 15/2+1 =
-                // 8 and -(15/2)+1 = -6 in integer maths, so they are not symmetric.
+                // 8 and -8 in integer maths.
                 if ((touchAngleSpeedDiff / touchReleseSpeed) >= Mathf.Abs(TouchDegreeOffset) / 2 + 1)
                 {
                     SetAngle(lastMenuElulerZ + Mathf.Abs(TouchDegreeOffset));
                 }
-                else if ((touchAngleSpeedDiff / touchReleseSpeed) <= -(Mathf.Abs(TouchDegreeOffset) / 2) + 1)
+                else if ((touchAngleSpeedDiff / touchReleseSpeed) <= -(Mathf.Abs(TouchDegreeOffset) / 2 + 1))
                 {
                     SetAngle(lastMenuElulerZ - Mathf.Abs(TouchDegreeOffset));
                 }

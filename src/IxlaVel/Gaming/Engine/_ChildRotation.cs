@@ -4,6 +4,10 @@ using UnityEngine;
 using NotificationCentre=IxlaVel.Gaming.Engine.NotificationCentre;
 using IxlaVel.Gaming.Engine;
 
+public class ChildRotation : _ChildRotation
+{
+}
+
 namespace IxlaVel.Gaming.Engine
 {
     /// <summary>
@@ -113,7 +117,7 @@ namespace IxlaVel.Gaming.Engine
                         else if (Math.Round(transform.position.x, 1) == Math.Round(touchPositions[i].x, 1) &&
                             Math.Round(transform.position.y, 1) == Math.Round(touchPositions[i].y, 1))
                         {
-                            transform.parent.gameObject.SendMessage("Rotate", degreeSteps[i]);
+                            transform.parent.gameObject.SendMessage("Rotate", (float)degreeSteps[i]);
                         }
                     }
                 }

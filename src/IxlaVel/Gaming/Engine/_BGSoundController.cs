@@ -1,0 +1,43 @@
+using UnityEngine;
+
+namespace IxlaVel.Gaming.Engine
+{
+	/// <summary>
+	/// The scene's background music: ChangeBGSound plays it, looping, at the player's music
+	/// volume and muted while music is off; StopBGMusic stops it.
+	/// </summary>
+	public class _BGSoundController : MonoBehaviour
+	{
+		public AudioSource BGSound;
+
+		static _BGSoundController me;
+
+		void Awake()
+		{
+			me = this;
+		}
+
+		public static void ChangeBGSound()
+		{
+			if (me == null)
+			{
+				return;
+			}
+			me.BGSound.loop = true;
+			me.BGSound.mute = !Singleton<PGS>.Me.PlayerProgress.IsMusic;
+			me.BGSound.volume = Singleton<PGS>.Me.PlayerProgress.MusicVolume;
+			if (!me.BGSound.isPlaying)
+			{
+				me.BGSound.Play();
+			}
+		}
+
+		public static void StopBGMusic()
+		{
+			if (me != null)
+			{
+				me.BGSound.Stop();
+			}
+		}
+	}
+}
