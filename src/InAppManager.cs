@@ -4,7 +4,7 @@ using UnityEngine;
 using IxlaVel.Gaming.Engine;
 
 public class InAppManager : Singleton<InAppManager> {
-	private const string NON_CONSU_PRODUCTS = "com.cmtescape.noadsnew,com.cmtescape.annakornanew,com.cmtescape.brukecavenew,com.cmtescape.lilyhooknew,com.cmtescape.combopacknew,";
+	private const string NON_CONSU_PRODUCTS = "com.cmtescape.noadsnew,com.cmtescape.annakornanew,com.cmtescape.brukecavenew,com.cmtescape.lilyhooknew,com.cmtescape.combopacknew,com.cmtescape.noads,com.cmtescape.annakorna,com.cmtescape.brukecave,com.cmtescape.lilyhook,com.cmtescape.combopack,";
 	
 	private string lastLayer;
 	private Dictionary<string, string> flurryDict = new Dictionary<string, string>();
