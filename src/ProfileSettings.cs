@@ -487,7 +487,7 @@ public class ProfileSettings : Singleton<ProfileSettings> {
 				string jsonString;
 				JsonObject o = (JsonObject)result;
 				Prime31.Utils.logObject(result);
-				jsonString = Json.encode(o);
+				jsonString = Prime31.Json.encode(o);
 				// The Prime31 result is encoded to JSON and parsed again so that
 				// ReGenHashJsonTable can flatten nested objects into keys joined by ':', which
 				// gives the picture address as "picture:data:url".

@@ -288,6 +288,26 @@ namespace IxlaVel.Gaming.Engine
 		}
 
 		/// <summary>
+		/// Copies a parsed JSON object into table, nested objects flattened into keys joined by ':'
+		/// after prefix (for example "picture:data:url").
+		/// </summary>
+		public static void ReGenHashJsonTable(IDictionary source, ref Dictionary<string, object> table, string prefix)
+		{
+			foreach (DictionaryEntry entry in source)
+			{
+				string key = prefix + entry.Key;
+				if (entry.Value is IDictionary)
+				{
+					ReGenHashJsonTable((IDictionary)entry.Value, ref table, key + ":");
+				}
+				else
+				{
+					table[key] = entry.Value;
+				}
+			}
+		}
+
+		/// <summary>
 		/// The first length characters of text, or all of it when it is shorter.
 		/// </summary>
 		public static string Left(string text, int length)
