@@ -1,4 +1,4 @@
-// Stand-in for the game's servers (the IP look-ups, the game portal's api.php): one small HTTP server bound to 127.0.0.1.
+// Stand-in for the game's servers (the IP look-ups, the game portal's api.php, the ad settings service): one small HTTP server bound to 127.0.0.1.
 // Runs and tests point the standard proxy setting (http_proxy) at it, so the addresses in the game stay as written.
 using System;
 using System.Collections.Generic;
@@ -35,6 +35,7 @@ namespace StandIns
 			DataFolder = dataFolder;
 			Directory.CreateDirectory(dataFolder);
 			handlers.Add(IpLookup);
+			handlers.Add(r => AdService.Answer(r, DataFolder));
 			listener = new TcpListener(IPAddress.Loopback, port);
 			listener.Start();
 			Port = ((IPEndPoint)listener.LocalEndpoint).Port;
