@@ -455,7 +455,7 @@ public class PGS : Singleton<PGS>
         {
             try
             {
-                ipAddress = client.DownloadString("http://icanhazip.com/");
+                ipAddress = client.DownloadString("http://icanhazip.com/").Trim();
             }
             catch (System.Net.WebException ex)
             {
@@ -536,7 +536,7 @@ public class PGS : Singleton<PGS>
         FlurryAnalytics.logEvent("Day", flurryDict);
         unityDict = new Dictionary<string, object>();
         unityDict.Add("Day", DateTime.Now.DayOfWeek.ToString());
-        UnityEngine.Cloud.Analytics.UnityAnalytics.CustomEvent("GameLaunch", unityDict);
+        UnityEngine.Cloud.Analytics.UnityAnalytics.CustomEvent("Day", unityDict);
 
         EtceteraAndroid.hideProgressDialog();
         // The integer Range excludes its upper bound, giving 0 to 3. When PromoType is set, the

@@ -57,6 +57,33 @@ namespace GameTests
 		}
 
 		[Fact]
+		public void LoggedInStartImportsOldPlayerPrefsOnce()
+		{
+			Start();
+			RunTo("DummyScene");
+			PGS.Me.Profile.Status = "login";
+			PGS.Me.Profile.EMailID = "old@player.example";
+			PGS.Me.SaveLoginInformation();
+			PlayerPrefs.SetFloat("MusicValue", 0.7f);
+			PlayerPrefs.SetInt("UnlockPlayer", 2);
+			PlayerPrefs.SetInt("RemoveAds", 1);
+			PlayerPrefs.SetInt("TotalPlayer", 1);
+			PlayerPrefs.SetString("PlayerName1", "Old");
+			PlayerPrefs.SetFloat("PlayerScore1", 12);
+
+			Start();
+			RunTo("DummyScene");
+			PlayerPreferance progress = PGS.Me.PlayerProgress;
+			Assert.True(progress.AnnaUnlocked && progress.BrukeUnlocked && !progress.LilyUnlocked);
+			Assert.True(progress.NatashaUnlocked);
+			Assert.False(progress.IsShowAds);
+			Assert.Equal(0.7f, progress.MusicVolume);
+			Assert.Equal("12", GS.Me.GetHighScore("cmt2highscores"));
+			Assert.False(PlayerPrefs.HasKey("MusicValue"));
+			Assert.True(File.Exists(Path.Combine(Data, "old+player.example.dat")));
+		}
+
+		[Fact]
 		public void EncryptedSaveLoadsBack()
 		{
 			Start();

@@ -49,7 +49,8 @@ namespace StandIns
 		/// <summary>icanhazip.com, ifconfig.me/ip and the portal's ip2details: the caller's own address, as seen here.</summary>
 		static string IpLookup(Request r)
 		{
-			if (r.Host == "icanhazip.com" || (r.Host == "ifconfig.me" && r.Path == "/ip")) return r.ClientAddress + "\n";
+			if (r.Host == "icanhazip.com") return r.ClientAddress + "\n";
+			if (r.Host == "ifconfig.me" && r.Path == "/ip") return r.ClientAddress;
 			if (r.Path.EndsWith("/api.php") && r.Field("Action") == "ip2details")
 				return "{\"ip\":\"" + r.ClientAddress + "\",\"country\":\"\"}";
 			return null;
