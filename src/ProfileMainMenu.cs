@@ -95,7 +95,7 @@ public class ProfileMainMenu : Singleton<ProfileMainMenu>
 	//##########################################
 	//		private functions declaration
 	//##########################################
-	void Awke()
+	void Awake()
 	{	
 		Singleton<ProfileMainMenu>.Me = this;
 	}
@@ -227,7 +227,7 @@ public class ProfileMainMenu : Singleton<ProfileMainMenu>
 			
 						if(!string.IsNullOrEmpty(TMLastName.text))
 						{
-							keyboard.text = FirstName = TMLastName.text;
+							keyboard.text = LastName = TMLastName.text;
 						}
 						
 						isMoveScreen = true;
@@ -806,7 +806,7 @@ public class ProfileMainMenu : Singleton<ProfileMainMenu>
 			
 			TMLastName.text = name;
 			
-			FirstName=name;
+			LastName=name;
 			
 			isLastName = false;
 			

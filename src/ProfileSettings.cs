@@ -172,15 +172,15 @@ public class ProfileSettings : Singleton<ProfileSettings> {
 
 					for (int i = 0; i < CreateProfile.EMailID.Length; i++)
 						if (Convert.ToInt32(CreateProfile.EMailID.ToCharArray()[i]) > 255)
-							CreateProfile.EMailID.Remove(i, 1);
+							CreateProfile.EMailID = CreateProfile.EMailID.Remove(i--, 1);
 
 					for (int i = 0; i < CreateProfile.Password.Length; i++)
 						if (Convert.ToInt32(CreateProfile.Password.ToCharArray()[i]) > 255)
-							CreateProfile.Password.Remove(i, 1);
+							CreateProfile.Password = CreateProfile.Password.Remove(i--, 1);
 
 					for (int i = 0; i < CreateProfile.RetypePassword.Length; i++)
 						if (Convert.ToInt32(CreateProfile.RetypePassword.ToCharArray()[i]) > 255)
-							CreateProfile.RetypePassword.Remove(i, 1);
+							CreateProfile.RetypePassword = CreateProfile.RetypePassword.Remove(i--, 1);
 
 					// The checks run in a fixed order and only the first failure is shown: names,
 					// then address, then password, then lengths and formats.
@@ -303,23 +303,23 @@ public class ProfileSettings : Singleton<ProfileSettings> {
 
 					for (int i = 0; i < CreateProfile.EMailID.Length; i++)
 						if (Convert.ToInt32(CreateProfile.EMailID.ToCharArray()[i]) > 255)
-							CreateProfile.EMailID.Remove(i, 1);
+							CreateProfile.EMailID = CreateProfile.EMailID.Remove(i--, 1);
 
 					for (int i = 0; i < CreateProfile.Password.Length; i++)
 						if (Convert.ToInt32(CreateProfile.Password.ToCharArray()[i]) > 255)
-							CreateProfile.Password.Remove(i, 1);
+							CreateProfile.Password = CreateProfile.Password.Remove(i--, 1);
 
 					for (int i = 0; i < CreateProfile.RetypePassword.Length; i++)
 						if (Convert.ToInt32(CreateProfile.RetypePassword.ToCharArray()[i]) > 255)
-							CreateProfile.RetypePassword.Remove(i, 1);
+							CreateProfile.RetypePassword = CreateProfile.RetypePassword.Remove(i--, 1);
 
 					for (int i = 0; i < CreateProfile.FirstName.Length; i++)
 						if (Convert.ToInt32(CreateProfile.FirstName.ToCharArray()[i]) > 255)
-							CreateProfile.FirstName.Remove(i, 1);
+							CreateProfile.FirstName = CreateProfile.FirstName.Remove(i--, 1);
 
 					for (int i = 0; i < CreateProfile.LastName.Length; i++)
 						if (Convert.ToInt32(CreateProfile.LastName.ToCharArray()[i]) > 255)
-							CreateProfile.LastName.Remove(i, 1);
+							CreateProfile.LastName = CreateProfile.LastName.Remove(i--, 1);
 
 					if (!IxlaVel.Gaming.Engine.GameEngine.IsInternetConnection())
 					{
@@ -592,8 +592,8 @@ public class ProfileSettings : Singleton<ProfileSettings> {
 				regType = "EMail";
 				isFreshLogin = true;
 				Singleton<PGS>.Me.SaveLoginInformation();
-				isSignup = false;
 				EnterTheGame(data["Firstname"] + " " + data["Lastname"], data["EmailID"]);
+				isSignup = false;
 			}
 			else if (loginStatus == 201)
 			{
