@@ -36,6 +36,7 @@ namespace StandIns
 			Directory.CreateDirectory(dataFolder);
 			handlers.Add(IpLookup);
 			handlers.Add(r => AdService.Answer(r, DataFolder));
+			handlers.Add(r => AccountService.Answer(r, DataFolder));
 			listener = new TcpListener(IPAddress.Loopback, port);
 			listener.Start();
 			Port = ((IPEndPoint)listener.LocalEndpoint).Port;
