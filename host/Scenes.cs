@@ -14,7 +14,7 @@ namespace Host
 		public static void Register()
 		{
 			Player.RegisterScene(Start, BuildStart);
-			Player.RegisterScene("DummyScene", BuildDummy);
+			MenuScenes.Register();
 		}
 
 		/// <summary>A blank object, under a parent if one is given.</summary>
@@ -57,12 +57,6 @@ namespace Host
 			pgs.Mission1Icons = Textures("Mission1Icon", 5);
 			pgs.Mission2Icons = Textures("Mission2Icon", 5);
 			pgs.Mission3Icons = Textures("Mission3Icon", 5);
-		}
-
-		static void BuildDummy()
-		{
-			Cam("Main Camera", "MainCamera");
-			Obj("DummyScene").AddComponent<AudioSource>();
 		}
 	}
 }
