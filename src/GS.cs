@@ -111,7 +111,6 @@ public class GS : Singleton<GS>
 		SingletonAuto<NotificationCentre>.Me.AddObserver( this, "Share" );
 		SingletonAuto<NotificationCentre>.Me.AddObserver( this, "UserPrefrenceLoaded" );
 		SingletonAuto<NotificationCentre>.Me.AddObserver( this, "ShowLeaderboard" );
-		SingletonAuto<NotificationCentre>.Me.AddObserver( this, "AskForSupport" );
 		SingletonAuto<NotificationCentre>.Me.AddObserver( this, "LoadDefaultData" );
 	}
 	

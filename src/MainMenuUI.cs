@@ -2209,7 +2209,6 @@ public class MainMenuUI : MonoBehaviour
                 else if (isStoreFromTruck)
                 {
                     CommonUIPlayers.SetActive(false);
-                    CommonUIPlayers.SetActive(true);
                     SelectionPlayer.SetActive(false);
 					
                     level0 = Level0.Play;
