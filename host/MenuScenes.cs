@@ -246,7 +246,9 @@ namespace Host
 				hidden.SetActive(false);
 		}
 
-		/// <summary>The profile overlay that MainMenuUI opens: its camera (off until opened) and the fields it fills.</summary>
+		/// <summary>The profile overlay that MainMenuUI opens: its camera (off until opened), the fields it fills and, at x -100 in
+		/// front of it, the buttons and fields it matches by collider name (the dialog box nearer than the groups). The menu's
+		/// buttons stay live under the overlay, so these lie where the main menu screen has none.</summary>
 		static void BuildProfile()
 		{
 			Camera cam = OrthoCam("ProfileCamera", "Untagged", -100, 5, 2);
@@ -254,27 +256,49 @@ namespace Host
 			GameObject go = cam.gameObject;
 			ProfileMainMenu profile = go.AddComponent<ProfileMainMenu>();
 			profile.ProfileCam = cam;
+			profile.IsCloseButton = true;
 			profile.FontMat = new[] { Mat("FontPlaceholder"), Mat("FontText") };
 			profile.ProfilePictureMat = Mat("ProfilePicture");
-			profile.GroupProfileInfo = Scenes.Obj("GroupProfileInfo", go);
+			profile.GroupProfileInfo = Overlay("GroupProfileInfo", 0);
 			profile.TMProfileName = Text("ProfileName", profile.GroupProfileInfo, 0, 2);
 			profile.TMProfileEmailId = Text("ProfileEmailId", profile.GroupProfileInfo, 0, 1);
-			profile.ButtonEditProfile = Scenes.Obj("04_EditProfile", profile.GroupProfileInfo);
-			profile.ButtonChangeProfile = Scenes.Obj("05_ChangeProfile", profile.GroupProfileInfo);
-			profile.ButtonSignUp = Scenes.Obj("06_Sign Up", profile.GroupProfileInfo);
-			profile.ButtonLogin = Scenes.Obj("07_Log In", profile.GroupProfileInfo);
-			profile.PInfoCloseButton = Scenes.Obj("08_CloseButton", profile.GroupProfileInfo);
-			profile.GroupEditProfileInfo = Scenes.Obj("GroupEditProfileInfo", go);
-			profile.TMFirstName = Text("FirstName", profile.GroupEditProfileInfo, 0, 2);
-			profile.TMLastName = Text("LastName", profile.GroupEditProfileInfo, 0, 1);
-			profile.TMOldPassword = Text("OldPassword", profile.GroupEditProfileInfo, 0, 0);
-			profile.TMNewPassword = Text("NewPassword", profile.GroupEditProfileInfo, 0, -1);
-			profile.TMRetypePassword = Text("RetypePassword", profile.GroupEditProfileInfo, 0, -2);
-			profile.PInfoEditCloseButton = Scenes.Obj("12_CloseButton", profile.GroupEditProfileInfo);
-			profile.ProfileDialogBox = Scenes.Obj("ProfileDialogBox", go);
+			profile.ButtonEditProfile = Hit("04_EditProfile", profile.GroupProfileInfo, -3, -2);
+			profile.ButtonChangeProfile = Hit("05_ChangeProfile", profile.GroupProfileInfo, 3, -2);
+			profile.ButtonSignUp = Hit("06_Sign Up", profile.GroupProfileInfo, -3, -3);
+			profile.ButtonLogin = Hit("07_Log In", profile.GroupProfileInfo, 3, -3);
+			profile.PInfoCloseButton = Hit("08_CloseButton", profile.GroupProfileInfo, 7, 4, 0.8f);
+			profile.GroupEditProfileInfo = Overlay("GroupEditProfileInfo", 0);
+			profile.TMFirstName = Text("FirstName", Hit("BGFName", profile.GroupEditProfileInfo, 4, 3, 6), 0, 0);
+			profile.TMLastName = Text("LastName", Hit("BGLName", profile.GroupEditProfileInfo, 4, 2, 6), 0, 0);
+			profile.TMOldPassword = Text("OldPassword", Hit("BGOPassword", profile.GroupEditProfileInfo, 4, 1, 6), 0, 0);
+			profile.TMNewPassword = Text("NewPassword", Hit("BGNPassword", profile.GroupEditProfileInfo, 4, 0, 6), 0, 0);
+			profile.TMRetypePassword = Text("RetypePassword", Hit("BGRTNPassword", profile.GroupEditProfileInfo, 4, -1, 6), 0, 0);
+			foreach (TextMesh field in new[] { profile.TMOldPassword, profile.TMNewPassword, profile.TMRetypePassword })
+				field.gameObject.AddComponent<MeshRenderer>();
+			Hit("11_Cancel", profile.GroupEditProfileInfo, -3, -3);
+			Hit("10_Confirm", profile.GroupEditProfileInfo, 3, -3);
+			profile.PInfoEditCloseButton = Hit("12_CloseButton", profile.GroupEditProfileInfo, 7, 4, 0.8f);
+			profile.ProfileDialogBox = Overlay("ProfileDialogBox", -1);
 			profile.TMDialogBoxText = Text("DialogBoxText", profile.ProfileDialogBox, 0, 0);
+			Hit("04_Back", profile.ProfileDialogBox, -3, -2);
+			Hit("05_Proceed", profile.ProfileDialogBox, 3, -2);
 			profile.GroupProfileInfo.SetActive(false);
 			profile.GroupEditProfileInfo.SetActive(false);
+		}
+
+		static GameObject Overlay(string name, float z)
+		{
+			GameObject go = Scenes.Obj(name);
+			go.transform.position = new Vector3(-100, 0, z);
+			return go;
+		}
+
+		/// <summary>A box with a collider, as ProfileMainMenu's raycasts find its buttons and fields.</summary>
+		static GameObject Hit(string name, GameObject parent, float x, float y, float width = 1.6f)
+		{
+			GameObject go = Box(name, parent, x, y, width, 0.8f);
+			go.AddComponent<BoxCollider>();
+			return go;
 		}
 	}
 }
