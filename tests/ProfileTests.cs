@@ -230,5 +230,111 @@ namespace GameTests
 			Assert.Equal(email, PGS.Me.Profile.EMailID);
 			Assert.True(PGS.Me.PlayerProgress.NatashaUnlocked);
 		}
+
+		/// <summary>Logs in (a guest: register later) and opens the profile overlay with the main menu's Profile button.</summary>
+		void OpenOverlay(string email)
+		{
+			StartProfile();
+			if (email == null) Press("11_RegisterLetter");
+			else
+			{
+				LogIn(email, "secret1");
+				EtceteraAndroid.Answer("OK!");
+			}
+			RunTo("mainmenu");
+			Player.Frames(100);
+			Press("ProfileButton");
+		}
+
+		static int LogInCode(string email, string password)
+		{
+			IDictionary<string, string> data = new Dictionary<string, string>();
+			return _WebServiceManagerBase.LoginUser(email, password, ref data);
+		}
+
+		[Fact]
+		public void EditedNamesAreSentAndKept()
+		{
+			string email = CreateAccount();
+			OpenOverlay(email);
+			Press("04_EditProfile");
+			Fill("BGFName", "Anna");
+			Fill("BGLName", "Leigh");
+			Press("10_Confirm");
+
+			AssertAlert("102");
+			Assert.Equal("Anna Leigh", GameObject.Find("ProfileName").GetComponent<TextMesh>().text);
+			IDictionary<string, string> data = new Dictionary<string, string>();
+			_WebServiceManagerBase.LoginUser(email, "secret1", ref data);
+			Assert.Equal("Anna Leigh", data["Firstname"] + " " + data["Lastname"]);
+			Assert.Equal("Leigh", PGS.Me.Profile.LastName);
+		}
+
+		[Fact]
+		public void ChangedPasswordLogsIn()
+		{
+			string email = CreateAccount();
+			OpenOverlay(email);
+			Press("04_EditProfile");
+			Fill("BGOPassword", "secret1");
+			Fill("BGNPassword", "secret2");
+			Fill("BGRTNPassword", "secret2");
+			Press("10_Confirm");
+
+			AssertAlert("103");
+			Assert.Equal(100, LogInCode(email, "secret2"));
+		}
+
+		[Theory]
+		[InlineData("216", "secret1", "abc", "abc")]
+		[InlineData("217", "secret1", "secret2", "secret3")]
+		[InlineData("303", "wrong1", "secret2", "secret2")]
+		public void PasswordChangeRefusesBadNewOrWrongOldPasswords(string code, string old, string password, string retype)
+		{
+			string email = CreateAccount();
+			OpenOverlay(email);
+			Press("04_EditProfile");
+			Fill("BGOPassword", old);
+			Fill("BGNPassword", password);
+			Fill("BGRTNPassword", retype);
+			Press("10_Confirm");
+
+			AssertAlert(code);
+			Assert.Equal(100, LogInCode(email, "secret1"));
+		}
+
+		[Fact]
+		public void ChangeProfileLogsOutToTheLoginPanel()
+		{
+			string email = CreateAccount();
+			OpenOverlay(email);
+			Press("05_ChangeProfile");
+			Assert.Equal(MultilingualManager.GetRegionalText("107", "English").Message, GameObject.Find("DialogBoxText").GetComponent<TextMesh>().text);
+			Press("04_Back");
+			Assert.Null(GameObject.Find("DialogBoxText"));
+			Press("05_ChangeProfile");
+			Press("05_Proceed");
+
+			RunTo("ProfileUILandscape");
+			Player.Frames(1);
+			Assert.NotNull(GameObject.Find("LoginParent"));
+			Start(online: true);
+			RunTo("ProfileUILandscape");
+			Assert.Equal("logout", PGS.Me.Profile.Status);
+		}
+
+		[Theory]
+		[InlineData("07_Log In", "LoginParent", "SignUpParent")]
+		[InlineData("06_Sign Up", "SignUpParent", "LoginParent")]
+		public void GuestOpensTheLoginOrSignUpPanel(string button, string shown, string hidden)
+		{
+			OpenOverlay(null);
+			Press(button);
+
+			RunTo("ProfileUILandscape");
+			Player.Frames(1);
+			Assert.NotNull(GameObject.Find(shown));
+			Assert.Null(GameObject.Find(hidden));
+		}
 	}
 }
