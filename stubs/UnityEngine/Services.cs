@@ -103,7 +103,8 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			held = wasHeld = down = up = false; pointer = lastPointer = Vector2.zero; axes.Clear();
-			acceleration = Vector3.zero; location = new LocationService();
+			// A device at rest, lying flat face up, measures gravity only: (0, 0, -1).
+			acceleration = new Vector3(0, 0, -1); location = new LocationService();
 		}
 
 		/// <summary>Puts the finger down (or moves it) at a screen point, pixels from the bottom left.</summary>
