@@ -15,6 +15,7 @@ namespace Host
 		{
 			Player.RegisterScene(Start, BuildStart);
 			Player.RegisterScene("DummyScene", BuildDummy);
+			LevelScenes.Register();
 		}
 
 		/// <summary>A blank object, under a parent if one is given.</summary>
