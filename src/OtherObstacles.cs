@@ -28,7 +28,7 @@ public class Chopper : MonoBehaviour
 		gameObject.audio.volume			= 0;
 		if (Application.loadedLevelName == "night")
 		{
-			ChopperLight.SetActive(false);
+			ChopperLight.SetActive(true);
 		}
 		else
 		{
@@ -316,10 +316,9 @@ public class TrafficVehicle : MonoBehaviour
             highspeedStopWatch.Start();
         }
 		if (gameObject.name.StartsWith("Vehicle_Car") && StartPosition < 0) {
-			// Elapsed.Seconds is only the seconds part of the elapsed time. Resetting the
-			// stopwatch limits how often a 180-speed car can appear. Such cars keep that speed
-			// because DifficultyChange skips them.
-			if (highspeedStopWatch.Elapsed.Seconds > CAR_ROTATION_ANGLE) {
+			// Resetting the stopwatch limits how often a 180-speed car can appear. Such cars keep
+			// that speed because DifficultyChange skips them.
+			if (highspeedStopWatch.Elapsed.TotalSeconds > CAR_ROTATION_ANGLE) {
 				isHighSpeedCar = true;
 				fSpeedVehicle = 180;
 				highspeedStopWatch.Reset();

@@ -526,6 +526,7 @@ public class PlayerTruck : MonoBehaviour
         IsDiffChanged = false;
         IsCarCollision = false;
         IsEndAnimPlaying = false;
+        IsTrainChopper = false;
 
         TruckCurrentSpeed = 80;
 
@@ -764,14 +765,14 @@ public class PlayerTruck : MonoBehaviour
         {
             backLookTime = 0;
             if (!animation.IsPlaying("jump")
-                || !animation.IsPlaying("mineblast")
-                || !animation.IsPlaying("skid_1")
-                || !animation.IsPlaying("skid_2")
-                || !animation.IsPlaying("carCollision")
-                || !animation.IsPlaying("fallDown")
-                || !animation.IsPlaying("roadBlockCollide")
-                || !animation.IsPlaying("LTurn")
-                || !animation.IsPlaying("RTurn"))
+                && !animation.IsPlaying("mineblast")
+                && !animation.IsPlaying("skid_1")
+                && !animation.IsPlaying("skid_2")
+                && !animation.IsPlaying("carCollision")
+                && !animation.IsPlaying("fallDown")
+                && !animation.IsPlaying("roadBlockCollide")
+                && !animation.IsPlaying("LTurn")
+                && !animation.IsPlaying("RTurn"))
             {
                 MyDebug.Log("Back Look Animation");
                 animation.Play("BackLook");
@@ -1312,7 +1313,7 @@ public class PlayerTruck : MonoBehaviour
             turnAngle = 40;
         }
 
-        if (!IsGamePaused || !IsGameOver || !GameEngine.IsPaused)
+        if (!IsGamePaused && !IsGameOver && !GameEngine.IsPaused)
         {
             switch (Singleton<PGS>.Me.PlayerProgress.Controls)
             {
@@ -1364,7 +1365,7 @@ public class PlayerTruck : MonoBehaviour
                     {
                         transform.eulerAngles = new Vector3(0f, 0f, 0f);
                     }
-                    if ((Input.acceleration.normalized.x * 100) <= (-60) || ((Input.acceleration.normalized.x * 100) < 0 && (Input.acceleration.normalized.y * 100) > (-5)))
+                    if ((Input.acceleration.normalized.x * 100) <= (-60) || ((Input.acceleration.normalized.x * 100) < 0 && (Input.acceleration.normalized.x * 100) > (-5)))
                     {
                         transform.eulerAngles = new Vector3(0f, 0f, 0f);
                     }

@@ -371,13 +371,13 @@ public class ResourcesLoad : MonoBehaviour
 		{
 				// rnd.Next excludes its upper bound, so every vehicle in the list can be picked.
 				int TempNo = rnd.Next (0, strGoTrafficVehicle.Length);
-				// Lanes cycle 0, 1, 2, 3. On the call after 3, vehicleSeq resets but vehiclePosX
-				// keeps 3, so lane 3 gets two vehicles in a row before the cycle restarts at 0.
+				// Lanes cycle 0, 1, 2, 3 and then start again at 0.
 				if (vehicleSeq <= 3) {
 						vehiclePosX = vehicleSeq;
 						vehicleSeq++;
 				} else {
-						vehicleSeq = 0;
+						vehiclePosX = 0;
+						vehicleSeq = 1;
 				}
 				// Jump help always places Car1 only 200 to 249 units ahead and forces the next
 				// lane index to 2.

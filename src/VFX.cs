@@ -226,7 +226,7 @@ public class CollidorSettings :MonoBehaviour
 				}
 				// Colliders turn on within colDistance ahead (250 for train crossing parts, 50
 				// otherwise); isCollidorChange keeps the toggle from running every frame.
-				if (sqrLen <= colDistance && !isCollidorChange)
+				if (sqrLen <= colDistance && sqrLen > -20 && !isCollidorChange)
 						CollidorTogolle (true);
 
 				// Colliders turn off again once the reference object is 20 units behind the truck.

@@ -24,8 +24,8 @@ public class Zoom_Fade : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		
-        float _localX = transform.localScale.x;
-        float _localY = transform.localScale.y;
+        _localX = transform.localScale.x;
+        _localY = transform.localScale.y;
 		
         transform.localScale = new Vector3(_localX, _localY, 0.5f);
 	}
