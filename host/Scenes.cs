@@ -16,6 +16,7 @@ namespace Host
 			Player.RegisterScene(Start, BuildStart);
 			ProfileScenes.Register();
 			MenuScenes.Register();
+			LevelScenes.Register();
 		}
 
 		/// <summary>A blank object, under a parent if one is given.</summary>
