@@ -8,7 +8,7 @@ using Xunit;
 namespace GameTests
 {
 	/// <summary>The main menu through the host's mainmenu scene: taps, swipes and what each screen shows and saves.</summary>
-	public class MenuTests : TestGame, IDisposable
+	public class MenuTests : TestGame
 	{
 		static PlayerPreferance P { get { return PGS.Me.PlayerProgress; } }
 		static string Layer { get { return GameEngine.CurrentLayer; } }
@@ -44,12 +44,6 @@ namespace GameTests
 		static string Text(string name) { return GameObject.Find(name).GetComponent<TextMesh>().text; }
 		static bool Active(string name) { return GameObject.Find(name) != null; }
 		static bool Disabled(string name) { return GameObject.Find(name).GetComponent<Button>().IsDisabled; }
-
-		void IDisposable.Dispose()
-		{
-			MainMenuUI.IsDummyScene = false;
-			Dispose();
-		}
 
 		[Fact]
 		public void DummySceneGoesToMenuAtStartAndToTheChosenLevelWithLevelEvent()

@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -14,6 +17,13 @@ namespace GameTests
 		protected readonly string Data = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 		protected readonly StringWriter Log = new StringWriter();
 
+		/// <summary>The game's static values as a new process has them, put back at each start.</summary>
+		static readonly KeyValuePair<FieldInfo, object>[] firstStatics = typeof(PGS).Assembly.GetTypes()
+			.Where(t => !t.ContainsGenericParameters)
+			.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+			.Where(f => !f.IsLiteral && !f.IsInitOnly && (f.FieldType.IsValueType || f.FieldType == typeof(string)))
+			.Select(f => new KeyValuePair<FieldInfo, object>(f, f.GetValue(null))).ToArray();
+
 		protected TestGame()
 		{
 			Player.Out = Log;
@@ -22,6 +32,7 @@ namespace GameTests
 		/// <summary>Starts the game; online, through the server stand-in that the process shares.</summary>
 		protected void Start(bool online = false)
 		{
+			foreach (var field in firstStatics) field.Key.SetValue(null, field.Value);
 			if (online) Game.Server(Path.Combine(Path.GetTempPath(), "game-tests", "server"), 0);
 			Game.Start(new Settings { DataFolder = Data, Online = online });
 		}
