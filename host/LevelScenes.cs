@@ -99,6 +99,9 @@ namespace Host
 			{
 				GameObject truck = Animated(Scenes.Obj(model), truckClips);
 				truck.animation["wheel"].wrapMode = WrapMode.Loop;
+				// The jump lifts the truck 6 above the road for half its second: over cars, trucks and the trains' wagons (4 high).
+				truck.animation.GetClip("jump").SetCurve("", typeof(Transform), "localPosition.y",
+					new AnimationCurve(new Keyframe(0, 0), new Keyframe(0.25f, 6), new Keyframe(0.75f, 6), new Keyframe(1, 0)));
 				BoxCollider box = truck.AddComponent<BoxCollider>();
 				box.size = new Vector3(3, 3, 6);
 				box.center = new Vector3(0, 1.5f, 0);

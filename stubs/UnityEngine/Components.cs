@@ -302,11 +302,50 @@ namespace UnityEngine
 	public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
 	public enum AnimationPlayMode { Stop = 0, Queue = 1, Mix = 2 }
 
+	public struct Keyframe
+	{
+		public float time, value;
+		public Keyframe(float time, float value) { this.time = time; this.value = value; }
+	}
+
+	/// <summary>A curve through keys, linear between them and held at its ends.</summary>
+	public class AnimationCurve
+	{
+		public Keyframe[] keys;
+		public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
+		public float Evaluate(float time)
+		{
+			int i = 0;
+			while (i < keys.Length - 1 && keys[i + 1].time < time) i++;
+			if (i == keys.Length - 1 || time <= keys[i].time) return keys[i].value;
+			return Mathf.Lerp(keys[i].value, keys[i + 1].value, (time - keys[i].time) / (keys[i + 1].time - keys[i].time));
+		}
+	}
+
 	public class AnimationClip : Object
 	{
+		readonly List<(string path, string property, AnimationCurve curve)> curves = new List<(string, string, AnimationCurve)>();
 		public AnimationClip(string name, float length) { this.name = name; this.length = length; }
 		public float length { get; private set; }
 		public WrapMode wrapMode { get; set; }
+		/// <summary>Animates a property of the object at relativePath ("" the animated object): Transform localPosition.x, .y or .z.</summary>
+		public void SetCurve(string relativePath, Type type, string propertyName, AnimationCurve curve)
+		{
+			curves.Add((relativePath, propertyName, curve));
+		}
+
+		internal void Sample(Transform root, float time)
+		{
+			foreach (var c in curves)
+			{
+				Transform t = c.path.Length == 0 ? root : root.Find(c.path);
+				if (t == null) continue;
+				Vector3 p = t.localPosition;
+				float v = c.curve.Evaluate(time);
+				if (c.property == "localPosition.x") p.x = v; else if (c.property == "localPosition.y") p.y = v; else if (c.property == "localPosition.z") p.z = v;
+				t.localPosition = p;
+			}
+		}
 	}
 
 	public class AnimationState
@@ -324,7 +363,7 @@ namespace UnityEngine
 		public float normalizedTime { get { return length > 0 ? time / length : 0f; } set { time = value * length; } }
 	}
 
-	/// <summary>Legacy Animation: clips by name that play for their length (scaled time) and then stop, or loop.</summary>
+	/// <summary>Legacy Animation: clips by name that play for their length (scaled time) and then stop, or loop; their curves move the animated transforms.</summary>
 	public class Animation : Behaviour, IEnumerable
 	{
 		static readonly List<Animation> active = new List<Animation>();
@@ -395,6 +434,8 @@ namespace UnityEngine
 				{
 					s.time += dt * s.speed;
 					WrapMode w = s.wrapMode != WrapMode.Default ? s.wrapMode : a.wrapMode;
+					// The playing clips' curves move their transforms each frame, a clip that ends at its last value.
+					s.clip.Sample(a.transform, w == WrapMode.Loop ? Mathf.Repeat(s.time, s.length) : Mathf.Clamp(s.time, 0f, s.length));
 					if (w == WrapMode.Loop || w == WrapMode.PingPong || w == WrapMode.ClampForever) continue;
 					if ((s.speed >= 0 && s.time >= s.length) || (s.speed < 0 && s.time <= 0f)) { s.enabled = false; s.time = 0f; }
 				}

@@ -127,7 +127,7 @@ namespace UnityEngine
 			Input.BeginFrame();
 			foreach (Action hook in frameHooks.ToArray()) hook();
 			RunStarts();
-			if (Time.deltaTime > 0f)
+			while (Time.FixedStepDue())
 			{
 				Time.inFixedStep = true;
 				Broadcast("FixedUpdate");

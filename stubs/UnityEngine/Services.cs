@@ -14,20 +14,20 @@ namespace UnityEngine
 {
 	public static class Time
 	{
-		static float scaled, real, levelStart, delta;
+		static float scaled, real, levelStart, delta, fixedClock;
 		internal static bool inFixedStep;
 		public static float timeScale = 1f;
 		public static float fixedDeltaTime = 0.02f;
-		public static float deltaTime { get { return inFixedStep ? fixedDeltaTime * timeScale : delta; } }
+		public static float deltaTime { get { return inFixedStep ? fixedDeltaTime : delta; } }
 		public static float smoothDeltaTime { get { return delta; } }
 		public static float unscaledDeltaTime { get; private set; }
 		public static float time { get { return scaled; } }
-		public static float fixedTime { get { return scaled; } }
+		public static float fixedTime { get { return fixedClock; } }
 		public static float timeSinceLevelLoad { get { return scaled - levelStart; } }
 		public static float realtimeSinceStartup { get { return real; } }
 		public static int frameCount { get; private set; }
 
-		internal static void Reset() { scaled = real = levelStart = delta = 0f; timeScale = 1f; fixedDeltaTime = 0.02f; frameCount = 0; unscaledDeltaTime = 0f; }
+		internal static void Reset() { scaled = real = levelStart = delta = fixedClock = 0f; timeScale = 1f; fixedDeltaTime = 0.02f; frameCount = 0; unscaledDeltaTime = 0f; }
 		internal static void Advance(float step)
 		{
 			frameCount++;
@@ -37,6 +37,13 @@ namespace UnityEngine
 			real += step;
 		}
 		internal static void OnLevelLoad() { levelStart = scaled; }
+		/// <summary>Whether a fixed step is due, as Unity runs one per fixedDeltaTime of game time (so fewer in slow motion); moves the fixed clock on.</summary>
+		internal static bool FixedStepDue()
+		{
+			if (fixedClock + fixedDeltaTime > scaled + 0.0001f) return false;
+			fixedClock += fixedDeltaTime;
+			return true;
+		}
 		/// <summary>Lets time pass without frames, as when the device sleeps or the app is in the background.</summary>
 		public static void Sleep(float seconds) { real += seconds; }
 	}
