@@ -1228,7 +1228,7 @@ public class PlayerTruck : MonoBehaviour
                         if (Singleton<PGS>.Me.PlayerProgress.A_RepairsUsed == 10)
                         {
                             GameObject missionPop = Instantiate(Resources.Load("Prefabs/MissionPopUp")) as GameObject;
-                            missionPop.GetComponent<MissionPopUp>().SetDetails(PGS.Mission2IconsStatic[3], "Use Health power 10 times.");
+                            missionPop.GetComponent<MissionPopUp>().SetDetails(PGS.Mission3IconsStatic[3], "Use Health power 10 times.");
                         }
                     }
 
@@ -1637,6 +1637,7 @@ public class PlayerTruck : MonoBehaviour
                         if (MagnetStatusInfo == MagnetStatus.Active)
                         {
                             magnetPowerStartTimer = 0;
+                            magnetTime = 0;
                             FXMagnetPower.GetComponent<FXAnimation>().Flag = false;
                             _MagnetEffect.MagnetEffect("Off");
                             StartCoroutine(HidePowerButton(goMagnet.gameObject));
@@ -1657,6 +1658,7 @@ public class PlayerTruck : MonoBehaviour
 
                             default:
                                 coinXPowerStartTimer = 0;
+                                coinTime = 0;
                                 StartCoroutine(HidePowerButton(go2X.gameObject));
                                 CoinXStatusInfo = CoinMultiplierStatus.Deactive;
                                 break;
@@ -2635,7 +2637,7 @@ public class PlayerTruck : MonoBehaviour
         goExplosion = Instantiate(Resources.Load("Prefabs/LifePower/CollectEffect"),
                new Vector3(transform.position.x, transform.position.y + 1, transform.position.z - 3),
                Quaternion.identity) as GameObject;
-        goExplosion.renderer.material.SetColor("_EmisColor", new Color(72, 255, 0));
+        goExplosion.renderer.material.SetColor("_EmisColor", new Color(72 / 255f, 1, 0));
         CollectEffect.blnCollect = true;
         MessagesText(msg2xCoinCollected);
         // Only a multiplier that is not yet running animates the icon in. Further pickups just add
@@ -2645,7 +2647,7 @@ public class PlayerTruck : MonoBehaviour
             iTween.MoveTo(go2X.gameObject, iTween.Hash(
             "y", .55999760f, "isLocal", true, "time", 1, "easeType", iTween.EaseType.easeOutElastic));
             yield return new WaitForSeconds(1.04f);
-            go2X.gameObject.renderer.material.SetFloat("_CuttOff", 0);
+            go2X.gameObject.renderer.material.SetFloat("_CutOff", 0);
         }
         // IsGameOver is checked again after the 1.04 s wait, so a power collected just before
         // death does not start.
@@ -2677,7 +2679,7 @@ public class PlayerTruck : MonoBehaviour
         goExplosion = Instantiate(Resources.Load("Prefabs/LifePower/CollectEffect"),
                new Vector3(transform.position.x, transform.position.y + 1, transform.position.z - 3),
                Quaternion.identity) as GameObject;
-        goExplosion.renderer.material.SetColor("_EmisColor", new Color(72, 255, 0));
+        goExplosion.renderer.material.SetColor("_EmisColor", new Color(72 / 255f, 1, 0));
         CollectEffect.blnCollect = true;
         MessagesText(msgMagnetCollected);
         // A magnet that is already running skips the icon animation and only extends its time and
@@ -2687,7 +2689,7 @@ public class PlayerTruck : MonoBehaviour
             iTween.MoveTo(goMagnet.gameObject, iTween.Hash(
             "y", (-0.8112411f), "isLocal", true, "time", 1, "easeType", iTween.EaseType.easeOutElastic));
             yield return new WaitForSeconds(1.04f);
-            goMagnet.gameObject.renderer.material.SetFloat("_CuttOff", 0);
+            goMagnet.gameObject.renderer.material.SetFloat("_CutOff", 0);
         }
 
         if (!IsGameOver)
