@@ -131,10 +131,10 @@ namespace Host
 			if (!done) output.WriteLine(failure);
 		}
 
-		/// <summary>The loaded level, the current layer, the open dialog and the text of every active TextMesh.</summary>
+		/// <summary>The loaded level, the current layer, the time scale, the open dialog and the text of every active TextMesh.</summary>
 		public static void Show(TextWriter output)
 		{
-			output.WriteLine("level: " + Application.loadedLevelName + "  layer: " + GameEngine.CurrentLayer);
+			output.WriteLine("level: " + Application.loadedLevelName + "  layer: " + GameEngine.CurrentLayer + "  timeScale: " + Time.timeScale);
 			EtceteraAlert alert = EtceteraAndroid.OpenAlert;
 			if (alert != null) output.WriteLine("dialog: " + alert);
 			foreach (TextMesh t in UnityEngine.Object.FindObjectsOfType(typeof(TextMesh)).Cast<TextMesh>())

@@ -330,9 +330,13 @@ namespace Host
 			foreach (string panel in new[] { "01_Coin", "02_Health", "03_Shield", "04_Nitro", "05_2x", "06_Magnet", "08_TapContinue", "09_JumpHelp", "10_SwipeHelp", "12_FinalHelp" })
 				Ui(panel, help, 0, 0);
 			Animated(Ui("10_TiltHelp", help, 0, 0), "helpTilt");
+			foreach (string panel in new[] { "09_JumpHelp", "10_SwipeHelp", "10_TiltHelp", "12_FinalHelp" })
+				help.transform.Find(panel).gameObject.AddComponent<TextMesh>().text = panel;
 			GameObject obstacleHelp = Scenes.Obj("11_ObsteclesHelp", help);
 			Ui("00_Image", obstacleHelp, 0, 0);
-			Text("01_Text", obstacleHelp).gameObject.AddComponent<MeshRenderer>();
+			TextMesh obstacleText = Text("01_Text", obstacleHelp);
+			obstacleText.gameObject.AddComponent<MeshRenderer>();
+			obstacleText.text = "11_ObsteclesHelp";
 
 			GameObject busted = Scenes.Obj("Gameplay_BustedScreen");
 			Animated(Ui("Busted", busted, 0, 1, 6, 2), "busted");
