@@ -7,13 +7,14 @@ using Xunit;
 
 namespace GameTests
 {
-	public class RunTests : TestGame
+	/// <summary>A run started as the menu starts it, and what the tests read of it.</summary>
+	public abstract class RunGame : TestGame
 	{
-		GameObject truck;
+		protected GameObject truck;
 
 		/// <summary>Starts as a returning guest (tutorials seen) and loads the level with the settings the menu's run
-		/// button makes, as DummyScene then does; returns once the intro is over.</summary>
-		void Run(string level = "mountain", int player = 0, int model = 0, ControlStyle controls = ControlStyle.Swipe, bool online = false)
+		/// button makes, as DummyScene then does; returns once the intro is over. prepare changes the saved progress first.</summary>
+		protected void Run(string level = "mountain", int player = 0, int model = 0, ControlStyle controls = ControlStyle.Swipe, bool online = false, System.Action<PlayerPreferance> prepare = null)
 		{
 			Start(online);
 			PGS.Me.IsAskLogin = false;
@@ -24,6 +25,7 @@ namespace GameTests
 			p.PlayerNumber = player;
 			p.TruckNumber = model;
 			p.Controls = controls;
+			if (prepare != null) prepare(p);
 			MainMenuUI.IsDummyScene = true;
 			GS.Me.NextScene = level;
 			Application.LoadLevel(level);
@@ -33,19 +35,23 @@ namespace GameTests
 			truck = GameObject.Find("Player_Truck");
 		}
 
-		float X { get { return truck.transform.position.x; } }
-		float Z { get { return truck.transform.position.z; } }
+		protected float X { get { return truck.transform.position.x; } }
+		protected float Z { get { return truck.transform.position.z; } }
 
 		/// <summary>A prefab placed in the truck's lane, ahead of it; road obstacles named as ResourcesLoad names them.</summary>
-		GameObject Place(string prefab, float ahead)
+		protected GameObject Place(string prefab, float ahead)
 		{
 			var go = (GameObject)Object.Instantiate(Resources.Load(prefab), new Vector3(X, 0, Z - ahead), Quaternion.identity);
 			if (char.IsDigit(Path.GetFileName(prefab)[0])) go.name = "_Obstacles";
 			return go;
 		}
 
-		static AudioSource Sound(string name) { return GameObject.Find("sounds/" + name).audio; }
-		static string Text(string path) { return GameObject.Find(path).GetComponent<TextMesh>().text; }
+		protected static AudioSource Sound(string name) { return GameObject.Find("sounds/" + name).audio; }
+		protected static string Text(string path) { return GameObject.Find(path).GetComponent<TextMesh>().text; }
+	}
+
+	public class RunTests : RunGame
+	{
 
 		[Theory]
 		[InlineData("mountain", 0, 0)]
