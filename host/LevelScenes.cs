@@ -99,6 +99,9 @@ namespace Host
 			{
 				GameObject truck = Animated(Scenes.Obj(model), truckClips);
 				truck.animation["wheel"].wrapMode = WrapMode.Loop;
+				// The jump lifts the truck 6 above the road for half its second: over cars, trucks and the trains' wagons (4 high).
+				truck.animation.GetClip("jump").SetCurve("", typeof(Transform), "localPosition.y",
+					new AnimationCurve(new Keyframe(0, 0), new Keyframe(0.25f, 6), new Keyframe(0.75f, 6), new Keyframe(1, 0)));
 				BoxCollider box = truck.AddComponent<BoxCollider>();
 				box.size = new Vector3(3, 3, 6);
 				box.center = new Vector3(0, 1.5f, 0);
@@ -327,9 +330,13 @@ namespace Host
 			foreach (string panel in new[] { "01_Coin", "02_Health", "03_Shield", "04_Nitro", "05_2x", "06_Magnet", "08_TapContinue", "09_JumpHelp", "10_SwipeHelp", "12_FinalHelp" })
 				Ui(panel, help, 0, 0);
 			Animated(Ui("10_TiltHelp", help, 0, 0), "helpTilt");
+			foreach (string panel in new[] { "09_JumpHelp", "10_SwipeHelp", "10_TiltHelp", "12_FinalHelp" })
+				help.transform.Find(panel).gameObject.AddComponent<TextMesh>().text = panel;
 			GameObject obstacleHelp = Scenes.Obj("11_ObsteclesHelp", help);
 			Ui("00_Image", obstacleHelp, 0, 0);
-			Text("01_Text", obstacleHelp).gameObject.AddComponent<MeshRenderer>();
+			TextMesh obstacleText = Text("01_Text", obstacleHelp);
+			obstacleText.gameObject.AddComponent<MeshRenderer>();
+			obstacleText.text = "11_ObsteclesHelp";
 
 			GameObject busted = Scenes.Obj("Gameplay_BustedScreen");
 			Animated(Ui("Busted", busted, 0, 1, 6, 2), "busted");
