@@ -386,6 +386,7 @@ public class PGS : Singleton<PGS>
             Language = IxlaVel.Gaming.Plugins.GetDataFromXML.GetLanguageInfo(Language, LanguageISO.BIT3, LanguageISO.Name).ToUpper();
 
         }
+        SysLanguage = Language;
 
         MyDebug.Log("Lang: " + Language);
 		IPAddress = GetIpAddress();

@@ -552,6 +552,7 @@ public class ProfileMainMenu : Singleton<ProfileMainMenu>
 								if(!ProfileSettings.RGXPassword.IsMatch(NewPassword))
 								{
 									message = MultilingualManager.GetRegionalText("216", Singleton<PGS>.Me.Language).Message;
+									isPass = false;
 								}
 								else if (GameEngine.IsInternetConnection())
 								{

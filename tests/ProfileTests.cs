@@ -85,6 +85,8 @@ namespace GameTests
 			Assert.Equal("LOGIN", PGS.Me.Profile.Status);
 			Assert.Equal("No", PGS.Me.Profile.IsVerified);
 			Assert.NotEmpty(PGS.Me.Profile.UserID);
+			string language = (string)XDocument.Load(Path.Combine(Game.Server(null, 0).DataFolder, AccountService.FileName)).Descendants("Device").Last().Attribute("language");
+			Assert.Contains("Lang: " + language + "\n", Log.ToString());
 		}
 
 		[Theory]
@@ -300,6 +302,7 @@ namespace GameTests
 			Press("10_Confirm");
 
 			AssertAlert(code);
+			Assert.NotNull(GameObject.Find("GroupEditProfileInfo"));
 			Assert.Equal(100, LogInCode(email, "secret1"));
 		}
 
