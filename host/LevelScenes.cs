@@ -356,6 +356,8 @@ namespace Host
 			Text("02_PlayerName", top, -2, 2);
 			Text("03_Score", top, 2, 2);
 			Tappable(Ui("04_GameCenter", top, 4, -3, 2.5f), "ShowLeaderboard", gui);
+			Tappable(Ui("05_Restart", top, -4, -3, 2.5f), "Restart", gui);
+			Tappable(Ui("06_MainMenu", top, 0, -3, 2.5f), "MainMenu", gui);
 
 			GameObject messages = Scenes.Obj("Gameplay_Message");
 			foreach (string message in new[] { "_2xCoinCollected", "_healthImproved", "_healthNotRequire", "_magnetCollected", "_nitroNotAvailable", "_notEnoughCoin", "_shieldNotAvailable" })

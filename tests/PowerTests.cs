@@ -224,6 +224,8 @@ namespace GameTests
 			Assert.Equal("HighScore", GameEngine.CurrentLayer);
 			Assert.Equal("Ann Lee", Text("_topScore/02_PlayerName"));
 			Assert.Equal(miles, Text("_topScore/03_Score"));
+			Tap("06_MainMenu");
+			RunTo("mainmenu");
 
 			Start();
 			PGS.Me.IsAskLogin = false;
