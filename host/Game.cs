@@ -131,12 +131,14 @@ namespace Host
 			if (!done) output.WriteLine(failure);
 		}
 
-		/// <summary>The loaded level, the current layer, the time scale, the open dialog and the text of every active TextMesh.</summary>
+		/// <summary>The loaded level, the current layer, the time scale, the open dialog, the background music and the text of every active TextMesh.</summary>
 		public static void Show(TextWriter output)
 		{
 			output.WriteLine("level: " + Application.loadedLevelName + "  layer: " + GameEngine.CurrentLayer + "  timeScale: " + Time.timeScale);
 			EtceteraAlert alert = EtceteraAndroid.OpenAlert;
 			if (alert != null) output.WriteLine("dialog: " + alert);
+			foreach (_BGSoundController music in UnityEngine.Object.FindObjectsOfType(typeof(_BGSoundController)))
+				output.WriteLine("music: " + (music.BGSound.isPlaying ? "playing" : "stopped") + (music.BGSound.mute ? ", muted" : "") + ", volume " + music.BGSound.volume);
 			foreach (TextMesh t in UnityEngine.Object.FindObjectsOfType(typeof(TextMesh)).Cast<TextMesh>())
 				if (!string.IsNullOrEmpty(t.text)) output.WriteLine("  " + t.name + ": " + t.text.Replace("\n", " / "));
 		}

@@ -220,6 +220,7 @@ public class MainMenuUI : MonoBehaviour
 	bool isStoreFromPlayer = false, isStoreFromTruck = false;
 	
 	bool IsFromTruckMenu = false;
+	List<Button> overlaidButtons = new List<Button>();
 
     Dictionary<string, string> flurryDict = new Dictionary<string, string>();
     Dictionary<string, object> unityDict = new Dictionary<string, object>();
@@ -918,22 +919,38 @@ public class MainMenuUI : MonoBehaviour
         changeProfile.OnProfile();
     }
 
+    /// <summary>
+    /// Disables the live buttons of the screen under the profile overlay and keeps them for EnableButtons.
+    /// </summary>
     void DisableButtons()
     {
+        foreach (Button button in FindObjectsOfType(typeof(Button)))
+        {
+            if (!button.IsDisabled)
+            {
+                button.IsDisabled = true;
+                overlaidButtons.Add(button);
+            }
+        }
     }
 
     /// <summary>
-    /// Both Play sub-cases are empty, so this handler has no effect yet.
+    /// Gives the buttons back; on the selection screens ShowSelection sets Next and Run again for the shown item.
     /// </summary>
     void EnableButtons()
     {
+        foreach (Button button in overlaidButtons)
+            button.IsDisabled = false;
+        overlaidButtons.Clear();
         if (level0 == Level0.Play)
         {
             switch (level1)
             {
                 case Level1.PlayerSelection:
+                    ShowSelection(0);
                     break;
                 case Level1.TruckSelection:
+                    ShowSelection(0);
                     break;
             }
         }

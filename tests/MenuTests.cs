@@ -119,6 +119,22 @@ namespace GameTests
 			Assert.Equal(0, P.TruckNumber);
 		}
 
+		[Fact]
+		public void TheProfileOverlayHoldsTheMenuButtonsAndGivesThemBackAsTheSelectionSetsThem()
+		{
+			StartMenu();
+			Tap("ProfileButton", "PlayButton");
+			Assert.Equal("Profile", Layer);
+			Tap("08_CloseButton", "PlayButton");
+			Assert.Equal("PlayerSelection", Layer);
+			for (int i = 0; i < 4; i++) Swipe("left");
+			Tap("GetNatasha", "RunButton");
+			Assert.Equal("Profile", Layer);
+			Tap("08_CloseButton");
+			Assert.True(Disabled("RunButton"));
+			Assert.False(Disabled("BackPlayers"));
+		}
+
 		[Theory]
 		[InlineData(1, "jungle")]
 		[InlineData(2, "dry")]
@@ -249,6 +265,7 @@ namespace GameTests
 			Tap("SettingButton", "FXButton", "MusicButton", "FXSlider", "MusicSlider", "SwipeButton");
 			Assert.True(Active("FXOffLine") && Active("MusicOffLine"));
 			Assert.True(GameObject.Find("MenuAnimSound").audio.mute);
+			Assert.True(GameObject.Find("SoundManager").GetComponent<_BGSoundController>().BGSound.mute);
 			Tap("BackSettings");
 
 			StartMenu();

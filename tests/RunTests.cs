@@ -301,9 +301,11 @@ namespace GameTests
 			Assert.False(PlayerTruck.IsSound);
 			Assert.False(PGS.Me.PlayerProgress.IsMusic || PGS.Me.PlayerProgress.IsSFX);
 			Assert.All(LevelScenes.Sounds, name => Assert.True(Sound(name).mute));
+			Assert.True(GameObject.Find("SoundController/BGMusic").audio.mute);
 			Game.Tap("11_Sound");
 			Assert.True(PlayerTruck.IsSound && PGS.Me.PlayerProgress.IsMusic && PGS.Me.PlayerProgress.IsSFX);
 			Assert.All(LevelScenes.Sounds, name => Assert.False(Sound(name).mute));
+			Assert.False(GameObject.Find("SoundController/BGMusic").audio.mute);
 		}
 	}
 }

@@ -3,8 +3,8 @@ using UnityEngine;
 namespace IxlaVel.Gaming.Engine
 {
 	/// <summary>
-	/// The scene's background music: ChangeBGSound plays it, looping, at the player's music
-	/// volume and muted while music is off; StopBGMusic stops it.
+	/// The scene's background music: ChangeBGSound plays it, looping; each frame it takes the
+	/// player's music volume and is muted while music is off; StopBGMusic stops it.
 	/// </summary>
 	public class _BGSoundController : MonoBehaviour
 	{
@@ -24,12 +24,17 @@ namespace IxlaVel.Gaming.Engine
 				return;
 			}
 			me.BGSound.loop = true;
-			me.BGSound.mute = !Singleton<PGS>.Me.PlayerProgress.IsMusic;
-			me.BGSound.volume = Singleton<PGS>.Me.PlayerProgress.MusicVolume;
+			me.LateUpdate();
 			if (!me.BGSound.isPlaying)
 			{
 				me.BGSound.Play();
 			}
+		}
+
+		void LateUpdate()
+		{
+			BGSound.mute = !Singleton<PGS>.Me.PlayerProgress.IsMusic;
+			BGSound.volume = Singleton<PGS>.Me.PlayerProgress.MusicVolume;
 		}
 
 		public static void StopBGMusic()
