@@ -311,7 +311,7 @@ public class CreateProfile : MonoBehaviour
             // precisely on 0.
             if (transform.localPosition.y != 0)
             {
-                transform.position = new Vector3(transform.localPosition.x, Mathf.Lerp(transform.localPosition.y, 0, 0.2f), transform.localPosition.z);
+                transform.localPosition = new Vector3(transform.localPosition.x, Mathf.Lerp(transform.localPosition.y, 0, 0.2f), transform.localPosition.z);
             }
         }
 

@@ -182,7 +182,7 @@ public class PGS : Singleton<PGS>
         // (0.5625) lands on "0.562" or "0.563", and 3:4 gives "0.75" because the trailing zero is
         // dropped. Any aspect not listed leaves IsLandscape and the camera offsets at their
         // defaults.
-        string value = (((float)Math.Round(Cam.aspect, 3)).ToString());
+        string value = (((float)Math.Round(Cam.aspect, 3)).ToString(System.Globalization.CultureInfo.InvariantCulture));
 
         switch (value)
         {

@@ -372,6 +372,7 @@ public class ProfileMainMenu : Singleton<ProfileMainMenu>
 						TMLastName.text = Singleton<PGS>.Me.Profile.LastName;
 						
 						FirstName = LastName = string.Empty;
+						OldPassword = NewPassword = RetypePassword = string.Empty;
 						
 						if(keyboard !=null)
 						{

@@ -495,8 +495,14 @@ public class ProfileSettings : Singleton<ProfileSettings> {
 				IxlaVel.Gaming.Engine.GameEngine.ReGenHashJsonTable(jsonDict, ref dict, string.Empty);
 				Prime31.Utils.logObject(dict);
 
-				// These indexers throw if the network leaves a field out, for example when the
-				// player refuses the email permission.
+				// The network leaves the address out when the player refuses the email
+				// permission; the sign-in then stops with the failed-login message.
+				if (!dict.ContainsKey("email"))
+				{
+					message = IxlaVel.Gaming.Engine.MultilingualManager.GetRegionalText("306", Singleton<PGS>.Me.Language).Message;
+					EtceteraAndroid.showAlert(Singleton<PGS>.Me.MLProfileMessageBoxTitle, message, "OK!");
+					return;
+				}
 				firstName = dict["first_name"].ToString();
 				lastName = dict["last_name"].ToString();
 				email = dict["email"].ToString();

@@ -168,6 +168,22 @@ namespace GameTests
 		}
 
 		[Fact]
+		public void KeyboardLiftSettlesBackUnderAMovedParent()
+		{
+			Start(online: true);
+			Screen.SetResolution(1200, 800, true);
+			RunTo("ProfileUILandscape");
+			Player.Frames(1);
+			Transform cam = GameObject.Find("ProfileCam").transform;
+			GameObject rig = new GameObject("Rig");
+			rig.transform.position = new Vector3(0, 5, 0);
+			cam.SetParent(rig.transform, false);
+			Fill("BGEMailLI", "ann@example.com");
+			Player.Frames(100);
+			Assert.Equal(0f, cam.localPosition.y, 2);
+		}
+
+		[Fact]
 		public void ForgottenPasswordMailsKnownAddressesOnly()
 		{
 			string email = CreateAccount();
@@ -196,6 +212,16 @@ namespace GameTests
 		public void FacebookLoginWithoutAUserFails()
 		{
 			StartProfile();
+			Press("10_FacebookLogin");
+			AssertAlert("306");
+			Assert.Equal("ProfileUILandscape", Application.loadedLevelName);
+		}
+
+		[Fact]
+		public void FacebookLoginWithoutTheEMailPermissionFails()
+		{
+			StartProfile();
+			Prime31.FacebookAndroid.SignInForTest("1002", "Fay", "Bee", null);
 			Press("10_FacebookLogin");
 			AssertAlert("306");
 			Assert.Equal("ProfileUILandscape", Application.loadedLevelName);
@@ -285,6 +311,23 @@ namespace GameTests
 
 			AssertAlert("103");
 			Assert.Equal(100, LogInCode(email, "secret2"));
+		}
+
+		[Fact]
+		public void CancelledPasswordIsNotSentWithALaterNameEdit()
+		{
+			string email = CreateAccount();
+			OpenOverlay(email);
+			Press("04_EditProfile");
+			Fill("BGOPassword", "secret1");
+			Fill("BGNPassword", "secret2");
+			Fill("BGRTNPassword", "secret2");
+			Press("11_Cancel");
+			Press("04_EditProfile");
+			Fill("BGFName", "Anna");
+			Press("10_Confirm");
+
+			Assert.Equal(100, LogInCode(email, "secret1"));
 		}
 
 		[Theory]

@@ -21,6 +21,22 @@ namespace GameTests
 		}
 
 		[Fact]
+		public void CommaDecimalDeviceFindsItsScreenShape()
+		{
+			var culture = System.Globalization.CultureInfo.CurrentCulture;
+			System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+			try
+			{
+				Start();
+				Screen.SetResolution(1200, 800, true);
+				Player.Frames(1);
+			}
+			finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+			Assert.True(PGS.Me.IsLandscape);
+			Assert.Equal(-21.5f, PGS.Me.CamYKeyboard);
+		}
+
+		[Fact]
 		public void SecondStartReadsTheSavedProgressBack()
 		{
 			Start();

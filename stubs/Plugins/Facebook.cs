@@ -140,7 +140,8 @@ namespace Prime31
 					case "name": me["name"] = user.firstName + " " + user.lastName; break;
 					case "first_name": me["first_name"] = user.firstName; break;
 					case "last_name": me["last_name"] = user.lastName; break;
-					case "email": me["email"] = user.email; break;
+					// A user who refused the email permission (email null) has no address in the answer.
+					case "email": if (user.email != null) me["email"] = user.email; break;
 					case "picture":
 						JsonObject data = new JsonObject();
 						data["url"] = "https://graph.facebook.com/" + user.id + "/picture?type=large";
