@@ -215,10 +215,10 @@ public class CreateProfile : MonoBehaviour
                         IxlaVel.Gaming.Engine._SFXController.AudioPlaySFX(PGS.Me.TouchSoundClipNo);
                         cursorDateTime = DateTime.UtcNow;
                         isEMailIDSU = true;
-                        // The fifth argument (secure) is true here, unlike the name fields. The
+                        // The fifth argument (secure) is false, as on the name fields. The
                         // seeded text is the shown email, or empty when the placeholder is
                         // showing.
-                        OSKeyboard = TouchScreenKeyboard.Open("", TouchScreenKeyboardType.EmailAddress, false, false, true, false);
+                        OSKeyboard = TouchScreenKeyboard.Open("", TouchScreenKeyboardType.EmailAddress, false, false, false, false);
                         if (EMailIDSU.text == "VALID EMAIL ID")
                         {
                             EMailID = OSKeyboard.text = string.Empty;
@@ -266,7 +266,7 @@ public class CreateProfile : MonoBehaviour
                         IxlaVel.Gaming.Engine._SFXController.AudioPlaySFX(PGS.Me.TouchSoundClipNo);
                         cursorDateTime = DateTime.UtcNow;
                         isEMailIDLI = true;
-                        OSKeyboard = TouchScreenKeyboard.Open("", TouchScreenKeyboardType.EmailAddress, false, false, true, false);
+                        OSKeyboard = TouchScreenKeyboard.Open("", TouchScreenKeyboardType.EmailAddress, false, false, false, false);
                         if (EMailIDLI.text == "VALID EMAIL ID")
                         {
                             EMailID = OSKeyboard.text = string.Empty;
@@ -494,8 +494,8 @@ public class CreateProfile : MonoBehaviour
             }
         }
 
-        // The display is not rewritten here. It keeps the last asterisks, and the cursor, shown by
-        // the active block. An empty entry falls back to the eight-asterisk placeholder.
+        // The display is rewritten here as one asterisk per character, without the cursor. An
+        // empty entry falls back to the eight-asterisk placeholder.
         if (isPasswordSU && OSKeyboard.done)
         {
             Password = OSKeyboard.text;
@@ -508,6 +508,7 @@ public class CreateProfile : MonoBehaviour
             }
             else
             {
+                PasswordSU.text = new string('*', OSKeyboard.text.Length);
                 PasswordSU.gameObject.renderer.material = FontMat[1];
             }
         }
@@ -555,6 +556,7 @@ public class CreateProfile : MonoBehaviour
             }
             else
             {
+                RetypePasswordSU.text = new string('*', OSKeyboard.text.Length);
                 RetypePasswordSU.gameObject.renderer.material = FontMat[1];
             }
         }
@@ -648,6 +650,7 @@ public class CreateProfile : MonoBehaviour
             }
             else
             {
+                PasswordLI.text = new string('*', OSKeyboard.text.Length);
                 PasswordLI.gameObject.renderer.material = FontMat[1];
             }
         }

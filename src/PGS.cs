@@ -492,6 +492,7 @@ public class PGS : Singleton<PGS>
                 }
             }
         }
+        client.Dispose();
         return ipAddress;
     }
 

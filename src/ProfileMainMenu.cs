@@ -489,9 +489,9 @@ public class ProfileMainMenu : Singleton<ProfileMainMenu>
 						// rewritten from the meshes and saved on every passing Confirm.
 						if(isPass)
 						{
-							Singleton<PGS>.Me.Profile.FirstName = TMFirstName.text;
+							FirstName = TMFirstName.text;
 
-							Singleton<PGS>.Me.Profile.LastName = TMLastName.text;
+							LastName = TMLastName.text;
 							
 							//remove character codes greater than 255
 							for(int i=0;i<FirstName.Length;i++)
@@ -510,6 +510,9 @@ public class ProfileMainMenu : Singleton<ProfileMainMenu>
 								}
 							}
 							
+							Singleton<PGS>.Me.Profile.FirstName = FirstName;
+							Singleton<PGS>.Me.Profile.LastName = LastName;
+							FirstName = LastName = string.Empty;
 							TMProfileName.text = Singleton<PGS>.Me.Profile.FirstName + " "+Singleton<PGS>.Me.Profile.LastName;
 							
 							Singleton<PGS>.Me.SaveLoginInformation();
@@ -577,7 +580,7 @@ public class ProfileMainMenu : Singleton<ProfileMainMenu>
 								}
 								else
 								{
-									EtceteraAndroid.showAlert(Singleton<PGS>.Me.MLProfileMessageBoxTitle, "Internet Connection Not Available", "OK!");
+									message = "Internet Connection Not Available";
 									isPass = false;
 								}
 							}
@@ -587,9 +590,8 @@ public class ProfileMainMenu : Singleton<ProfileMainMenu>
 								message = MultilingualManager.GetRegionalText("217", Singleton<PGS>.Me.Language).Message;
 							}
 							
-							// One alert covers the regex failure, the service result and the
-							// mismatch. The offline branch has already shown its own alert, and
-							// this call shows a second one.
+							// One alert covers the regex failure, the service result, being
+							// offline and the mismatch.
 							EtceteraAndroid.showAlert(Singleton<PGS>.Me.MLProfileMessageBoxTitle, message, "OK!");
 						
 						}
@@ -860,6 +862,7 @@ public class ProfileMainMenu : Singleton<ProfileMainMenu>
 			}
 			else
 			{
+				TMOldPassword.text = new string('*', keyboard.text.Length);
 				TMOldPassword.gameObject.renderer.material = FontMat[1];
 			}
 			
@@ -908,6 +911,7 @@ public class ProfileMainMenu : Singleton<ProfileMainMenu>
 			}
 			else
 			{
+				TMNewPassword.text = new string('*', keyboard.text.Length);
 				TMNewPassword.gameObject.renderer.material = FontMat[1];
 			}
 		}
@@ -954,6 +958,7 @@ public class ProfileMainMenu : Singleton<ProfileMainMenu>
 			}
 			else
 			{
+				TMRetypePassword.text = new string('*', keyboard.text.Length);
 				TMRetypePassword.gameObject.renderer.material = FontMat[1];
 			}
 		}

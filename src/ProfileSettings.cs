@@ -513,7 +513,7 @@ public class ProfileSettings : Singleton<ProfileSettings> {
 				Singleton<PGS>.Me.Profile.FirstName = firstName;
 				Singleton<PGS>.Me.Profile.LastName = lastName;
 				Singleton<PGS>.Me.Profile.IsVerified = "Yes";
-				Singleton<PGS>.Me.Profile.OS = "iOS";
+				Singleton<PGS>.Me.Profile.OS = "Android";
 				Singleton<PGS>.Me.Profile.RegType = "Facebook";
 				Singleton<PGS>.Me.Profile.UniqueIDs = new List<string>();
 				Singleton<PGS>.Me.Profile.Status = "LOGIN";
@@ -591,7 +591,7 @@ public class ProfileSettings : Singleton<ProfileSettings> {
 				Singleton<PGS>.Me.Profile.LastName = data["Lastname"];
 				Singleton<PGS>.Me.Profile.CreateTime = data["datetime"];
 				Singleton<PGS>.Me.Profile.IsVerified = data["Verified"];
-				Singleton<PGS>.Me.Profile.OS = "iOS";
+				Singleton<PGS>.Me.Profile.OS = "Android";
 				Singleton<PGS>.Me.Profile.RegType = "EMail";
 				Singleton<PGS>.Me.Profile.Status = "LOGIN";
 				Singleton<PGS>.Me.Profile.UniqueIDs = new List<string>();
@@ -736,13 +736,21 @@ public class ProfileSettings : Singleton<ProfileSettings> {
 	void OnEnable()
 	{
 		// This handler is added here and removed in OnDisable, so it only reacts to alert buttons
-		// while the screen is active; AlertButtonClicked, added in Awake, stays subscribed.
+		// while the screen is active; AlertButtonClicked, added in Awake, stays subscribed until
+		// OnDestroy.
 		EtceteraAndroidManager.alertButtonClickedEvent += ResendVerification;
 	}
 
 	void OnDisable()
 	{
 		EtceteraAndroidManager.alertButtonClickedEvent -= ResendVerification;
+	}
+
+	void OnDestroy()
+	{
+		EtceteraAndroidManager.alertButtonClickedEvent -= AlertButtonClicked;
+		FacebookManager.sessionOpenedEvent -= FacebookLogInSuccessfull;
+		FacebookManager.loginFailedEvent -= FacebookLogInFail;
 	}
 
 	void ResendVerification(string text)
