@@ -248,7 +248,8 @@ public class CollidorSettings :MonoBehaviour
 				// ends during the help.
 				PGS.Me.SavePlayerPreferences ();
 				yield return StartCoroutine (GameEngine.Wait (5f));
-				CloseObstacleHelp ();
+				if (PlayerTruck.IsObstacleHelpStarts)
+						CloseObstacleHelp ();
 				
 
 		}
@@ -358,7 +359,7 @@ public class NosEffect : MonoBehaviour
 			transform.localScale = Vector3.Lerp(transform.localScale, vScaleMid, deltaTime * smooth);
 			if (Mathf.Abs (transform.localScale.x - vScaleMid.x) < .0001){
 				scaleState = ScaleState.Mid;
-				vScaleMid.x = Random.Range(1.3f,1.5f);
+				vScaleTop.x = Random.Range(1.3f,1.5f);
 			}
 			break;
 		}
