@@ -495,7 +495,7 @@ public class AdsManager : Singleton<AdsManager>
 			MyDebug.Log (string.Format ("AdsManager::GetServices ==> {0} used", module));
 			adsUsed.Add(module);
 		}
-		else
+		else if (!tempAdString.ToLower().Contains(module))
 		{
 			MyDebug.Log (string.Format ("AdsManager::GetServices ==> {0} not used", module));
 			if (adsUsed.Contains(module)) {
@@ -1115,7 +1115,9 @@ public class AdsManager : Singleton<AdsManager>
 		// the ad when it arrives.
 		if (AdMobAndroid.isInterstitalReady())
 		{
+			SendAdEvent("AdMob Interstitial", true);
 			AdMobAndroid.displayInterstital();
+			GiveAdsReward("AdMobInterstitial");
 		}
 		else
 		{

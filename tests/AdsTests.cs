@@ -50,6 +50,19 @@ namespace GameTests
 		}
 
 		[Fact]
+		public void AnInterstitialLoadedWhileHiddenPostsItsSuccessWhenAPlacementShowsIt()
+		{
+			AdsObserver ads = StartOnline();
+			ads.Shown.Clear();
+			AdsManager.Me.HideInterstitial();
+			Prime31.AdMobAndroid.requestInterstital("admob-interstitial-id");
+			Assert.Empty(ads.Shown);
+			AdsManager.Me.ShowAds(AdsPlaceArea.GameOver, AdsType.FullScreen);
+			Assert.Contains("AdMob displayInterstital: shown", Player.Records);
+			Assert.Equal(new[] { "AdMobInterstitial" }, ads.Shown);
+		}
+
+		[Fact]
 		public void RewardVideoPostsSuccessOnceAndSavesV4VCCoins()
 		{
 			AdsObserver ads = StartOnline();
