@@ -11,7 +11,7 @@ public class FadeInFadeOut : MonoBehaviour
 	private int drawDepth = -1000;  // Orders drawing display where higher numbers represent further towards rear.
 									// So al lower numbers will be rendered in front of the texture
 
-	private Color alphaColor = new Color();
+	private Color alphaColor = Color.white;
 	void OnGUI(){        
 		// If both flags are set, fade-in wins and fade-out is skipped.
 		if(PlayerTruck.IsFadeIn)        
@@ -22,7 +22,7 @@ public class FadeInFadeOut : MonoBehaviour
 			alpha += fadeDir * fadeSpeed * Time.deltaTime;	
 			alpha = Mathf.Clamp01(alpha);  
 		
-			// The colour's RGB stays 0 and only alpha changes, so the GUI tint is black.
+			// The colour's RGB stays 1 and only alpha changes, so the texture shows as drawn.
 			alphaColor.a = alpha; 
 			GUI.color = alphaColor;
 			GUI.depth = drawDepth;

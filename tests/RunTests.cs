@@ -62,6 +62,8 @@ namespace GameTests
 		public void RunStartsWithTheChosenTruckAndDrivesOnASpawningRoad(string level, int player, int model)
 		{
 			Run(level, player, model);
+			Player.Frames(1);
+			Assert.Equal(new Color(1, 1, 1, FadeInFadeOut.alpha), GUI.color);
 			Assert.Same(GS.Me.MainTruck, truck);
 			Assert.NotNull(GameObject.Find("Player_Truck/RigCar_body/Player_Truck_" + model.ToString("00")));
 			float z = Z;
