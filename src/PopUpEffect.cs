@@ -24,8 +24,8 @@ public class PopUpEffect : MonoBehaviour
 	{
 		if(IsZoomIn)
 		{
-			// The limits are absolute: zoom-in stops above x 1.0 and zoom-out stops below x 0.3.
-			if(transform.localScale.x > 1.0f)
+			// Each zoom stops within 1% of its target: the start scale, or 30% of it for zoom-out.
+			if(transform.localScale.x >= vScaleUp.x * 0.99f)
 			{
 				IsZoomIn = false;
 			}
@@ -37,7 +37,7 @@ public class PopUpEffect : MonoBehaviour
 		}
 		else if(IsZoomOut)
 		{
-			if(transform.localScale.x < 0.3f)
+			if(transform.localScale.x <= vScaleDn.x * 1.01f)
 			{
 				IsZoomOut = false;
 			}

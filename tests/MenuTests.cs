@@ -361,6 +361,10 @@ namespace GameTests
 			Tap("MoreGamesButton");
 			Assert.Equal("MsgBox", Layer);
 			Assert.Equal("Oops!\n\nInternet connection is not available", Text("InternetMsgText"));
+			PopUpEffect popup = GameObject.Find("PopupInternetCheck").GetComponent<PopUpEffect>();
+			popup.IsZoomOut = true;
+			Player.Frames(30);
+			Assert.Equal(0.3f, popup.transform.localScale.x, 0.01f);
 			Assert.False(Active("PlayButton"));
 			Assert.DoesNotContain(Player.Records, r => r.Contains("web view"));
 			Tap("OKButton");
