@@ -20,6 +20,7 @@ public class Zoom_Fade : MonoBehaviour {
 	/// </summary>
 	public static bool IsCheckScaleTime;
 	public float alpha = 1f;
+	bool isWaiting;
 	
 	// Use this for initialization
 	void Start () {
@@ -40,16 +41,23 @@ public class Zoom_Fade : MonoBehaviour {
 			StartCoroutine(waitTemp(0.5f));
 		}
 	}
+	// Disabling ends the coroutines, the waiting one too.
+	void OnDisable() { isWaiting = false; }
 	IEnumerator waitTemp(float time)
 	{
 		if(!IsCheckScaleTime)
 		{
+			// Update starts a pass every frame; only the first waits, the others end here.
+			if(isWaiting)
+				yield break;
+			isWaiting = true;
 			for (int i = 0; i < transform.childCount; i++)
 			{
 				transform.GetChild(i).renderer.material.SetColor("_Color", new Color(1, 1, 1, alpha));				
 			}
 			
 			yield return new WaitForSeconds(time);
+			isWaiting = false;
 		}
 		IsCheckScaleTime = true;
 		

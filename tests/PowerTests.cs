@@ -89,6 +89,8 @@ namespace GameTests
 
 			Tap("03_Nitro");
 			Assert.True(Shown("_notEnoughCoin"));
+			Player.Frames(50);
+			Assert.Equal(0.75f, GameObject.Find("Gameplay_Message/_notEnoughCoin").GetComponent<Zoom_Fade>().alpha, 0.02f);
 			Start();
 			RunTo("DummyScene");
 			Assert.Equal(50f, P.Coins);
