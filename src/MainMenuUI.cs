@@ -432,7 +432,7 @@ public class MainMenuUI : MonoBehaviour
 			CamSelection.rect = new Rect(0.2f,0.3f,0.61f,0.5f);
 			CamHelp.rect = new Rect(0.2f,0.21f,0.605f,0.62f);
 		}
-		else if(camAspectRatio == 1.6f || camAspectRatio == 1.66f)
+		else if(camAspectRatio == 1.6f || IxlaVel.Gaming.Engine.GameEngine.Between(camAspectRatio,1.66f,1.67f))
 		{
 			MyDebug.Log("16/10 setting for android");
 			CamSelection.rect = new Rect(0.2f,0.3f,0.61f,0.5f);
@@ -2058,7 +2058,7 @@ public class MainMenuUI : MonoBehaviour
                 break;
 
             case "swipe":
-                ctrlX = 2.75f;
+                ctrlX = -2.75f;
                 Singleton<PGS>.Me.PlayerProgress.Controls = ControlStyle.Swipe;
                 Singleton<PGS>.Me.SavePlayerPreferences();
                 break;

@@ -143,7 +143,7 @@ namespace IxlaVel.Gaming.Engine
             if (isDistBaseSize)
             {
                 scallFactor = Mathf.Clamp01(curDistOfTPosition / distOfTPosition);
-                scallFactor *= Mathf.Abs(parentData.SelectedScale - parentData.RegularScale);
+                scallFactor *= parentData.SelectedScale - parentData.RegularScale;
             }
             else
             {
