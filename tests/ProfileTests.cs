@@ -26,6 +26,7 @@ namespace GameTests
 		/// <summary>An e-mail account made through the game's own service client, as another device would.</summary>
 		static string CreateAccount(string password = "secret1")
 		{
+			StartServer();
 			string email = NewEMail();
 			Assert.Equal(101, _WebServiceManagerBase.CreateProfile("Ann", "Lee", email, password, "EMail"));
 			return email;
@@ -299,10 +300,21 @@ namespace GameTests
 		}
 
 		[Fact]
-		public void ChangedPasswordLogsIn()
+		public void ChangedPasswordLogsInAndACancelledOneIsNotSent()
 		{
 			string email = CreateAccount();
 			OpenOverlay(email);
+			Press("04_EditProfile");
+			Fill("BGOPassword", "secret1");
+			Fill("BGNPassword", "secret9");
+			Fill("BGRTNPassword", "secret9");
+			Press("11_Cancel");
+			Press("04_EditProfile");
+			Fill("BGFName", "Anna");
+			Press("10_Confirm");
+			AssertAlert("102");
+			Assert.Equal(100, LogInCode(email, "secret1"));
+
 			Press("04_EditProfile");
 			Fill("BGOPassword", "secret1");
 			Fill("BGNPassword", "secret2");
@@ -311,23 +323,6 @@ namespace GameTests
 
 			AssertAlert("103");
 			Assert.Equal(100, LogInCode(email, "secret2"));
-		}
-
-		[Fact]
-		public void CancelledPasswordIsNotSentWithALaterNameEdit()
-		{
-			string email = CreateAccount();
-			OpenOverlay(email);
-			Press("04_EditProfile");
-			Fill("BGOPassword", "secret1");
-			Fill("BGNPassword", "secret2");
-			Fill("BGRTNPassword", "secret2");
-			Press("11_Cancel");
-			Press("04_EditProfile");
-			Fill("BGFName", "Anna");
-			Press("10_Confirm");
-
-			Assert.Equal(100, LogInCode(email, "secret1"));
 		}
 
 		[Theory]

@@ -33,8 +33,14 @@ namespace GameTests
 		protected void Start(bool online = false)
 		{
 			foreach (var field in firstStatics) field.Key.SetValue(null, field.Value);
-			if (online) Game.Server(Path.Combine(Path.GetTempPath(), "game-tests", "server"), 0);
+			if (online) StartServer();
 			Game.Start(new Settings { DataFolder = Data, Online = online });
+		}
+
+		/// <summary>The server stand-in that the process shares, started once.</summary>
+		protected static void StartServer()
+		{
+			Game.Server(Path.Combine(Path.GetTempPath(), "game-tests", "server"), 0);
 		}
 
 		/// <summary>Runs frames until the level is loaded; fails with the log when it never is.</summary>
