@@ -42,7 +42,10 @@ public class Zoom_Fade : MonoBehaviour {
 		}
 	}
 	// Disabling ends the coroutines, the waiting one too.
-	void OnDisable() { isWaiting = false; }
+	void OnDisable()
+	{
+		isWaiting = false;
+	}
 	IEnumerator waitTemp(float time)
 	{
 		if(!IsCheckScaleTime)
